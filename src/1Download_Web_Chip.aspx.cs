@@ -1,4 +1,3 @@
-using App.SystemClassLibrary;
 using System;
 using System.Collections;
 using System.Data;

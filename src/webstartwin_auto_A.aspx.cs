@@ -7,8 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
 
-using ZhCn;
-using ZhCn.ToDayData;
 public partial class adminZ_MWebLh_webstartwin_auto_A : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)

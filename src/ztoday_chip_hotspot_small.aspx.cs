@@ -1,4 +1,3 @@
-using App.SystemClassLibrary;
 using System;
 using System.Data.OleDb;
 using System.Web;

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Drawing;
 
-using ZhCn;
 
 public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
 {
@@ -28,7 +27,7 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
             string p=Application["MyShowPageRowNumber"].ToString();
             PageRow = int.Parse(p);
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
-            ZhCn.SystemItemClass zhc=new ZhCn.SystemItemClass( Application["TimeZone"].ToString() );
+            SystemItemClass zhc=new SystemItemClass( Application["TimeZone"].ToString() );
             zhc.SqlConn =Application["MySqlConn"].ToString();
             if(!zhc.Manage_Login_Verification(this.Page,Application["ManageLogoutUrl"].ToString()) )
             {
