@@ -96,36 +96,25 @@ public partial class adminZ_MWebLh_ztoday_chip_list : System.Web.UI.Page
             this.NowPage = LNowPage;
 
             string strWhere = "";
-            string strSqlA = "";
+            string strSqlA = "PercentNumA as PercentNum,  (tmje * PercentNumA)/10 as PercentNumje,(tmwinje * PercentNumA)/10 as PercentNumWinje";
             // ltype restricts rows to one agent level (LA to LD map to UserLevel 0 to 3). Any
-            // other value, or none, lists every level.
+            // other value, or none, lists every level. The rows show the A share, as ImageSum does.
             switch (Request.QueryString["ltype"])
             {
                 case "LA":
-                    strWhere = "and UserLevel =\u30000";
-                    strSqlA = "PercentNumB as PercentNum, (tmwinje * PercentNumB)/10 as PercentNumje";
-                    strSqlA = "";
+                    strWhere = "and UserLevel = 0";
                     break;
                 case "LB":
-                    strWhere = "and UserLevel =\u30001";
-                    strSqlA = "PercentNumc as PercentNum, (tmwinje * PercentNumc)/10 as PercentNumje";
-                    strSqlA = "";
+                    strWhere = "and UserLevel = 1";
                     break;
                 case "LC":
-                    strWhere = "and UserLevel =\u30002";
-                    strSqlA = "PercentNumd as PercentNum, (tmwinje * PercentNumd)/10 as PercentNumje";
-                    strSqlA = "";
+                    strWhere = "and UserLevel = 2";
                     break;
                 case "LD":
-                    strWhere = "and UserLevel =\u30003";
-                    strSqlA = "PercentNumd as PercentNum, (tmwinje * PercentNumd)/10 as PercentNumje";
-                    strSqlA = "";
+                    strWhere = "and UserLevel = 3";
                     break;
-                // Only this branch supplies the PercentNum, PercentNumje and PercentNumWinje
-                // columns that the row loop reads.
                 default:
                     strWhere = "";
-                    strSqlA = "PercentNumA as PercentNum,  (tmje * PercentNumA)/10 as PercentNumje,(tmwinje * PercentNumA)/10 as PercentNumWinje";
                     break;
             }
                 
@@ -340,16 +329,16 @@ public partial class adminZ_MWebLh_ztoday_chip_list : System.Web.UI.Page
                 switch (Request.QueryString["ltype"])
                 {
                     case "LA":
-                        sWhere = "and UserLevel =\u30000";
+                        sWhere = "and UserLevel = 0";
                         break;
                     case "LB":
-                        sWhere = "and UserLevel =\u30001";
+                        sWhere = "and UserLevel = 1";
                         break;
                     case "LC":
-                        sWhere = "and UserLevel =\u30002";
+                        sWhere = "and UserLevel = 2";
                         break;
                     case "LD":
-                        sWhere = "and UserLevel =\u30003";
+                        sWhere = "and UserLevel = 3";
                         break;
                     default:
                         sWhere = "";

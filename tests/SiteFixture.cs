@@ -143,3 +143,19 @@ public sealed class Browser
     public string SignIn(string adminId = "admin", string pwd = "admin123") =>
         PostBack("Login.aspx", ("TxtAdminId", adminId), ("TxtPwd", pwd), ("ButLogin", "登录"));
 }
+
+public static class Html
+{
+    /// <summary>The texts of the cells of the first table row that holds text, tags stripped.</summary>
+    public static string[] Row(string html, string text)
+    {
+        foreach (Match row in Regex.Matches(html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
+            if (row.Value.Contains(text))
+                return Regex.Matches(row.Groups[1].Value, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline)
+                    .Select(c => Regex.Replace(c.Groups[1].Value, "<[^>]*>", " ").Trim()).ToArray();
+        return null;
+    }
+
+    /// <summary>The number of data rows (class m_rig) of a report.</summary>
+    public static int DataRows(string html) => Regex.Matches(html, "class=\"m_rig\"").Count;
+}

@@ -9,16 +9,12 @@ function show_more(arg) {
   f.style.display = 'block';
 }
 function EChipOver() { location.reload(); }
-function go_page(p) {
-  var q = location.search.replace(/^\?/, '').split('&').filter(function (s) { return s && s.indexOf('Pageid=') != 0; });
-  q.push('Pageid=' + p);
-  location.search = '?' + q.join('&');
-}
 </script>
+<script type="text/javascript" src="page.js"></script>
 </head>
 <body>
 <form id="form1" runat="server">
-  第 <select id="DDPage" runat="server" onchange="go_page(this.value)"></select> 页，共
+  第 <select id="DDPage" runat="server" onchange="go_query('Pageid', this.value)"></select> 页，共
   <asp:Label ID="ContSumPage" runat="server" /> 页
   <asp:Label ID="LabReftime" runat="server" />
   <select id="retime" runat="server"><option value="0">不刷新</option></select>

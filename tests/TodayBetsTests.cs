@@ -1,0 +1,114 @@
+using Xunit;
+
+[Collection("site")]
+public class TodayBetsTests
+{
+    readonly SiteFixture site;
+    public TodayBetsTests(SiteFixture site) { this.site = site; Seed.Bets(site); }
+
+    Browser SignedIn(string adminId = "admin")
+    {
+        var browser = site.NewBrowser();
+        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
+        return browser;
+    }
+
+    [Fact]
+    public void OpenBetListShowsTheBranchBetsWithTheirTotals()
+    {
+        string page = SignedIn().Get("adminZ/MWebLh/ztoday_chip_list.aspx");
+        Assert.Equal(5, Html.DataRows(page));
+        Assert.Contains("show_more('ChipId=", page);
+        Assert.Equal(new[] { "总计", "5", "530", "265", "3580" }, Html.Row(page, "总计"));
+        Assert.Equal(new[] { "小计", "5", "530", "265", "3580.0" }, Html.Row(page, "小计"));
+    }
+
+    [Fact]
+    public void OpenBetListNarrowsToOneLevelWithTheAShare()
+    {
+        var browser = SignedIn();
+        string agents = browser.Get("adminZ/MWebLh/ztoday_chip_list.aspx?ltype=LD");
+        Assert.DoesNotContain("alert(", agents);
+        Assert.Equal(5, Html.DataRows(agents));
+        Assert.Equal(new[] { "总计", "5", "530", "265", "3580" }, Html.Row(agents, "总计"));
+        string company = browser.Get("adminZ/MWebLh/ztoday_chip_list.aspx?ltype=LA");
+        Assert.Equal(0, Html.DataRows(company));
+        Assert.Equal("0", Html.Row(company, "总计")[1]);
+    }
+
+    [Fact]
+    public void OpenBetListSendsAManagerWithoutTheRightBack()
+    {
+        site.Sql("UPDATE v_ManageAdmin_login SET ChipList = '0' WHERE AdminId = 'S1'");
+        string page = SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_list.aspx");
+        Assert.Contains("history.back()", page);
+        Assert.Equal(0, Html.DataRows(page));
+    }
+
+    [Fact]
+    public void DetailListFiltersByMemberAndTypeWithTheLevelShare()
+    {
+        var browser = SignedIn();
+        string member = browser.Get("adminZ/MWebLh/ztoday_chip.aspx?UserId=M2");
+        Assert.DoesNotContain("alert(", member);
+        Assert.Equal(3, Html.DataRows(member));
+        // stake 230, member's possible win 2920, A share of it 1460 paid out by the company
+        Assert.Equal(new[] { "总计", "3", "230", "5", "2920", "115", "2", "2920", "-1460", "-1460" }, Html.Row(member, "总计"));
+        string type = browser.Get("adminZ/MWebLh/ztoday_chip.aspx?TmTypeId=52&AdminLevel=1");
+        Assert.Equal(1, Html.DataRows(type));
+        Assert.Equal("60", Html.Row(type, "总计")[5]);
+    }
+
+    [Fact]
+    public void DetailListSendsBackAskingAboveOwnLevelAndHidesAStoppedGame()
+    {
+        Assert.Contains("history.back()", SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip.aspx?AdminLevel=0"));
+        site.Sql("UPDATE TmNoWin SET tmwinend = '2020-01-01 00:00:00'");
+        Assert.Equal(0, Html.DataRows(SignedIn().Get("adminZ/MWebLh/ztoday_chip.aspx")));
+    }
+
+    [Fact]
+    public void SumsByTypeForTheManagersLevel()
+    {
+        string admin = SignedIn().Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=admin&Select_Tj=2");
+        Assert.Equal(5, Html.DataRows(admin));
+        Assert.Contains("ztoday_chip.aspx?TmTypeId=1507&AdminLevel=0&ctype=TM", admin);
+        Assert.Equal(new[] { "总计", "5", "530", "7,690", "5.3", "265" }, Html.Row(admin, "总计"));
+        string shareholder = SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=S1&Select_Tj=2&Select_Order=2");
+        Assert.Equal(new[] { "总计", "5", "530", "7,690", "2.65", "159" }, Html.Row(shareholder, "总计"));
+        // by amount within the class: ascending puts 49 (50) before 05 (100), descending after
+        Assert.True(admin.IndexOf(">49</a>") < admin.IndexOf(">05</a>"));
+        Assert.True(shareholder.IndexOf(">05</a>") < shareholder.IndexOf(">49</a>"));
+    }
+
+    [Fact]
+    public void SumsByMemberWithTheLevelShare()
+    {
+        string page = SignedIn().Get("adminZ/MWebLh/ztoday_data_User.aspx?wtype=0");
+        Assert.Equal(2, Html.DataRows(page));
+        Assert.Equal("300", Html.Row(page, ">M1<")[4]);
+        Assert.Equal("230", Html.Row(page, ">M2<")[4]);
+        Assert.Equal(new[] { "总计", "5", "530", "530", "10.6", "7160", "3580", "5.3", "7160", "-3580", "-3580" }, Html.Row(page, "总计"));
+    }
+
+    [Fact]
+    public void EditingABetSavesItAndReloadsTheList()
+    {
+        var browser = SignedIn();
+        long id = (long)site.Scalar("SELECT sysid FROM tmWin WHERE TmTypeId = '54'");
+        string path = "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id;
+        Assert.Contains("value=\"55\"", browser.Get(path));
+        string saved = browser.PostBack(path, ("SelectTm", "55"), ("TxttmnoMemo", "大小 小"), ("TxttmnoValue", ""), ("Txttmwinje", "150"), ("TxttmplValue", "1.9"), ("ButData", "保存"));
+        Assert.Contains("this.parent.EChipOver()", saved);
+        var row = site.Sql("SELECT TmTypeId, tmnoMemo, tmje, TmTypePl, ChipEdit FROM tmWin WHERE sysid = @p0", id)[0];
+        Assert.Equal(new object[] { "55", "大小 小", 150.0, 1.9, 2L }, row);
+    }
+
+    [Fact]
+    public void EditingAnUnknownBetSaysSoAndHidesSave()
+    {
+        string page = SignedIn().Get("adminZ/MWebLh/admin/EditChip.aspx?ChipId=9999");
+        Assert.Contains("無註單號", page);
+        Assert.DoesNotContain("id=\"ButData\"", page);
+    }
+}
