@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+[Collection("site")]
+public class ShareGoTests
+{
+    readonly SiteFixture site;
+    public ShareGoTests(SiteFixture site) { this.site = site; Seed.Bets(site); }
+
+    const string Page = "adminZ/MWebLh/ztoday_chip_go.aspx";
+
+    Browser SignedIn(string adminId)
+    {
+        var browser = site.NewBrowser();
+        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
+        return browser;
+    }
+
+    [Fact]
+    public void ShareholderPassesSharesOfTwoTypesUp()
+    {
+        var browser = SignedIn("S1");
+        string list = browser.Get(Page);
+        Assert.Equal(new[] { "总计", "", "5", "530", "", "7,690", "", "2.65", "", "159", "" }, Html.Row(list, "总计"));
+        // what the page's script does: "TmTypeId$PercentNum;" a row, the new share for 01 and 52
+        var types = Regex.Matches(list, "id=\"PNN\\d+\"[^>]*>([^<]*)<").Select(m => m.Groups[1].Value).ToList();
+        string wager = string.Concat(types.Select(t => t + "$" + (t == "01" ? "2" : t == "52" ? "1.5" : "3") + ";"));
+        string done = browser.PostBack(Page, ("WagerTxt", wager), ("ButOk", "提交走单"));
+        Assert.True(done.Contains("管理走单提交完成"), done);
+        Assert.Equal(2.0, site.Scalar("SELECT max(PercentNumB) FROM tmWin WHERE TmTypeId = '01'"));
+        Assert.Equal(1.5, site.Scalar("SELECT PercentNumB FROM tmWin WHERE TmTypeId = '52'"));
+        Assert.Equal(3.0, site.Scalar("SELECT PercentNumB FROM tmWin WHERE TmTypeId = '54'"));
+        // 150 at 2 tenths + 200 at 1.5 + 180 at 3: 30 + 30 + 54
+        Assert.Equal("114", Html.Row(browser.Get(Page), "总计")[9]);
+    }
+
+    [Fact]
+    public void AdministratorSeesTheListWithoutShareSelects()
+    {
+        string list = SignedIn("admin").Get(Page);
+        Assert.Equal(5, Html.DataRows(list));
+        Assert.DoesNotContain("SelectPN0", list);
+        Assert.DoesNotContain("id=\"ButOk\"", list);
+    }
+
+    [Fact]
+    public void ManagerWithoutShareOrRightOrOpenPeriodIsRefused()
+    {
+        site.Sql("UPDATE v_ManageAdmin_login SET PercentNum = 0 WHERE AdminId = 'S1'");
+        Assert.Contains("成数(股份)为零不能走单", SignedIn("S1").Get(Page));
+        site.Sql("UPDATE v_ManageAdmin_login SET PercentNum = 2, ChipGo = '0' WHERE AdminId = 'G1'");
+        Assert.Contains("走单功能被禁用", SignedIn("G1").Get(Page));
+        site.Sql("UPDATE TmNoWin SET tmwinend = '2020-01-01 00:00:00'");
+        string closed = SignedIn("A1").Get(Page);
+        Assert.Contains("已封盘不能走单", closed);
+        Assert.Equal(0, Html.DataRows(closed));
+    }
+}
