@@ -27,7 +27,7 @@ public class ShareGoTests
         var types = Regex.Matches(list, "id=\"PNN\\d+\"[^>]*>([^<]*)<").Select(m => m.Groups[1].Value).ToList();
         string wager = string.Concat(types.Select(t => t + "$" + (t == "01" ? "2" : t == "52" ? "1.5" : "3") + ";"));
         string done = browser.PostBack(Page, ("WagerTxt", wager), ("ButOk", "提交走单"));
-        Assert.True(done.Contains("管理走单提交完成"), done);
+        Assert.Contains("管理走单提交完成", done);
         Assert.Equal(2.0, site.Scalar("SELECT max(PercentNumB) FROM tmWin WHERE TmTypeId = '01'"));
         Assert.Equal(1.5, site.Scalar("SELECT PercentNumB FROM tmWin WHERE TmTypeId = '52'"));
         Assert.Equal(3.0, site.Scalar("SELECT PercentNumB FROM tmWin WHERE TmTypeId = '54'"));

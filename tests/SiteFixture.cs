@@ -130,10 +130,13 @@ public sealed class Browser
     }
 
     /// <summary>Posts the form of the page at path back with its hidden fields and these fields.</summary>
-    public string PostBack(string path, params (string name, string value)[] fields)
+    public string PostBack(string path, params (string name, string value)[] fields) => PostForm(path, Get(path), fields);
+
+    /// <summary>Posts the form of page, got from path earlier, back with these fields.</summary>
+    public string PostForm(string path, string page, params (string name, string value)[] fields)
     {
         var form = new Dictionary<string, string>();
-        foreach (Match m in Regex.Matches(Get(path), "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
+        foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
             form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
         foreach (var (name, value) in fields) form[name] = value;
         Last = client.PostAsync(path, new FormUrlEncodedContent(form)).Result;
