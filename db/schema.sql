@@ -138,7 +138,7 @@ CREATE TABLE TmType (
 CREATE TABLE tmTypeSys (
   sysid INTEGER PRIMARY KEY AUTOINCREMENT, CoNo TEXT, TmClassId TEXT, TmClassName TEXT, TmTypeId TEXT, TmTypeName TEXT,
   TmTypeValue TEXT DEFAULT '', TmTypePl DOUBLE, TmTypePla DOUBLE, TmTypeStop INTEGER DEFAULT 0, tmTypeCaption TEXT DEFAULT '');
-CREATE TABLE tmCombo (Tmid INTEGER, TmCaption TEXT, TmCombo TEXT, TmNo TEXT, TmValue TEXT);
+CREATE TABLE tmCombo (Tmid INTEGER, TmCaption TEXT COLLATE NOCASE, TmCombo TEXT, TmNo TEXT, TmValue TEXT);
 CREATE TABLE tmproperty (
   CoNo TEXT, Tmid TEXT, tmproperty TEXT, tmpropertyCaption TEXT, tmpropertyType TEXT, TmTianDi TEXT, TmQianHou TEXT,
   tmpropertyid TEXT, WX TEXT);

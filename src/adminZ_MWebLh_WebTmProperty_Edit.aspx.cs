@@ -217,7 +217,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
                         {
                             // Number n is stored at index n-1, so only 1 to 49 fit. A non-numeric
                             // piece makes int.Parse throw FormatException, and a number outside 1
-                            // to 49 throws IndexOutOfRangeException; both go to the general catch.
+                            // to 49 throws IndexOutOfRangeException; both roll the save back in the general catch.
                             // If a number appears under two signs, the later sign overwrites it
                             // here and in its tmproperty row.
                             mstunble[0, int.Parse(nester) - 1] = mtmproperty[0, ii];
@@ -273,13 +273,12 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
         }
         catch (OleDbException Err)
         {
-            // Rollback runs here only for database errors. Parse and index errors go to the next
-            // catch.
             myTrans.Rollback(); myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception Err)
         {
+            myTrans.Rollback(); myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
@@ -375,6 +374,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
         }
         catch (Exception Err)
         {
+            myTrans.Rollback(); myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
