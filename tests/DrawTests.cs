@@ -7,13 +7,6 @@ public class DrawTests
     readonly SiteFixture site;
     public DrawTests(SiteFixture site) { this.site = site; Seed.Bets(site); }
 
-    Browser SignedIn()
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn();
-        return browser;
-    }
-
     void Drawn(int special) => site.Sql("UPDATE TmNoWin SET WinState = 1, TmZma = 1, TmZmb = 2, TmZmc = 3, TmZmd = 4, TmZme = 6, TmZmf = 7,"
         + " TmZm = @p0, TmZmSum = 23 + @p0, TmZmDa = 'he', TmZmXa = 'he', TmZmHeda = 'he', TmZmSumda = 'xa', TmZmSumxa = 'dr'", special);
 
@@ -24,7 +17,7 @@ public class DrawTests
     public void PayoutDecidesEachBetOnTheSpecialNumber49()
     {
         Drawn(49);
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string page = browser.Get("adminZ/MWebLh/WebStartWin.aspx");
         Assert.Contains("已开奖完成", page);
         Assert.Contains("value=\"和\"", page);
@@ -45,7 +38,7 @@ public class DrawTests
         Seed.Bet(site, "M1", "A1", "20", "551", "马;羊;", 30, 1.9);
         Seed.Bet(site, "M1", "A1", "20", "552", "马;羊;", 40, 1.9);
         Drawn(5);
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         browser.Get("adminZ/MWebLh/WebStartWin.aspx");
         Assert.Contains("计算/派奖完成", browser.PostBack("adminZ/MWebLh/WebStartWin.aspx", ("ButDataWin", "计算派奖")));
         Assert.Equal(4050, Result("01", "05"));
@@ -58,7 +51,7 @@ public class DrawTests
     public void PayoutIsRefusedUnlessThePeriodIsDrawnAndUnpaid()
     {
         Drawn(5);
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string drawn = browser.Get("adminZ/MWebLh/WebStartWin.aspx");
         site.Sql("UPDATE TmNoWin SET WinState = 2");
         string refused = browser.PostForm("adminZ/MWebLh/WebStartWin.aspx", drawn, ("ButDataWin", "计算派奖"));
@@ -72,7 +65,7 @@ public class DrawTests
     public void NextPeriodIsSavedAndLoadedIntoTheSession()
     {
         site.Sql("UPDATE TmNoWin SET WinState = 2, TmZm = 5");
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/WebAwardNext.aspx";
         Assert.Contains("value=\"26001\"", browser.Get(page));
         string saved = browser.PostBack(page, ("Ttmwinno", "26002"), ("TtmwinName", "26002"), ("Ttmwindate", "2026-12-20"), ("TtmwindateTH", "21"), ("TtmwindateTM", "30"),
@@ -90,7 +83,7 @@ public class DrawTests
     public void NextPeriodIsRefusedWhileTheDrawIsUnpaid()
     {
         Drawn(5);
-        string page = SignedIn().Get("adminZ/MWebLh/WebAwardNext.aspx");
+        string page = site.SignedIn().Get("adminZ/MWebLh/WebAwardNext.aspx");
         Assert.Contains("未进行计算派奖", page);
         Assert.DoesNotContain("id=\"ButData\"", page);
     }
@@ -98,7 +91,7 @@ public class DrawTests
     [Fact]
     public void DrawRecordIsAddedWithItsFiguresAndListed()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/webAwardRecordAdd.aspx";
         var numbers = new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n));
         string added = browser.PostBack(page, numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026-12-13"), ("TmOk", "写入") }).ToArray());
@@ -113,7 +106,7 @@ public class DrawTests
     [Fact]
     public void DrawRecordNeedsSevenNumbers()
     {
-        string refused = SignedIn().PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx", ("TextBox1", "1"), ("TmNoN", "6"), ("Ttmwinno", "26001"), ("TmOk", "写入"));
+        string refused = site.SignedIn().PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx", ("TextBox1", "1"), ("TmNoN", "6"), ("Ttmwinno", "26001"), ("TmOk", "写入"));
         Assert.Contains("请写入开奖号吗", refused);
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM TmNoKJ"));
     }
@@ -125,7 +118,7 @@ public class DrawTests
             + " ('123', 26001, '2026-12-13', '26001', 1, 2, 3, 4, 5, 6, 7, 28), ('123', 25099, '2025-12-30', '25099', 1, 2, 3, 4, 5, 6, 7, 28)");
         long withBets = (long)site.Scalar("SELECT UserId FROM TmNoKJ WHERE TmNo = 26001");
         long without = (long)site.Scalar("SELECT UserId FROM TmNoKJ WHERE TmNo = 25099");
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/WebWinResult.aspx";
         Assert.Contains("User_Delete()", browser.Get(page));
         Assert.Contains("本期已有投注金额", browser.PostBack(page, ("__EVENTTARGET", "UserDel" + withBets)));

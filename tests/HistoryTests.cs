@@ -14,19 +14,12 @@ public class HistoryTests
             + "UPDATE tmWin SET tmDateNo = 26000, userDate = '2026-12-10 10:00:00' WHERE UserId = 'M1'");
     }
 
-    Browser SignedIn(string adminId = "admin")
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
-        return browser;
-    }
-
     const string December = "&date_start=2026-12-01&date_end=2026-12-31";
 
     [Fact]
     public void SumsByTypeOverTheDateRange()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string month = browser.Get("adminZ/MWebLh/zhistory_data_sum.aspx?UserId=admin" + December);
         Assert.Equal(5, Html.DataRows(month));
         // stake 530, result 2025 - 100 - 200 - 80 - 100 = 1545, the A half of it 772.5
@@ -39,15 +32,15 @@ public class HistoryTests
     [Fact]
     public void SumsByTypeForALevelAndRefusesALevelAbove()
     {
-        string shareholder = SignedIn("S1").Get("adminZ/MWebLh/zhistory_data_sum.aspx?AdminLevel=1&UserId=S1" + December);
+        string shareholder = site.SignedIn("S1").Get("adminZ/MWebLh/zhistory_data_sum.aspx?AdminLevel=1&UserId=S1" + December);
         Assert.Equal(new[] { "总计", "5", "530", "530", "3", "1545", "463.5" }, Html.Row(shareholder, "总计"));
-        Assert.Contains("history.back()", SignedIn("S1").Get("adminZ/MWebLh/zhistory_data_sum.aspx?AdminLevel=0&UserId=admin" + December));
+        Assert.Contains("history.back()", site.SignedIn("S1").Get("adminZ/MWebLh/zhistory_data_sum.aspx?AdminLevel=0&UserId=admin" + December));
     }
 
     [Fact]
     public void SumsByMemberAndByPeriod()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string sum = browser.Get("adminZ/MWebLh/zhistory_data_user.aspx?UserId=admin&wtype=0&ReportType=sum" + December);
         Assert.Equal(2, Html.DataRows(sum));
         Assert.Equal("-300", Html.Row(sum, ">M1<")[7]);

@@ -7,13 +7,6 @@ public class HotspotTests
     readonly SiteFixture site;
     public HotspotTests(SiteFixture site) { this.site = site; Seed.Bets(site); }
 
-    Browser SignedIn()
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn();
-        return browser;
-    }
-
     /// <summary>The answer's 49 entries by number: "rate/stake/rebate/supplement", then the totals.</summary>
     static (System.Collections.Generic.Dictionary<string, string[]> numbers, string totals) Parse(string answer)
     {
@@ -26,7 +19,7 @@ public class HotspotTests
     [Fact]
     public void HotspotDataSpreadsEachBetOverItsNumbers()
     {
-        var (numbers, totals) = Parse(SignedIn().Get("adminZ/MWebLh/ztoday_chip_hotspot_data.aspx"));
+        var (numbers, totals) = Parse(site.SignedIn().Get("adminZ/MWebLh/ztoday_chip_hotspot_data.aspx"));
         // 05 direct 100 + odd 195/24; 49 direct 50 + 1/40 of odd 200, horse 80 and big 100 + horse 78/5
         Assert.Equal(new[] { "41.5", "108", "1", "" }, numbers["05"]);
         Assert.Equal("75", numbers["49"][1]);
@@ -40,7 +33,7 @@ public class HotspotTests
     [Fact]
     public void HotspotDataFollowsClassesSharesAndOrder()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         var (direct, directTotals) = Parse(browser.Get("adminZ/MWebLh/ztoday_chip_hotspot_data.aspx?tmclassid=01."));
         Assert.Equal("100", direct["05"][1]);
         Assert.Equal("150/2/", directTotals);
@@ -53,7 +46,7 @@ public class HotspotTests
     [Fact]
     public void SmallPageChecksTheClassesAsked()
     {
-        string page = SignedIn().Get("adminZ/MWebLh/ztoday_chip_hotspot_small.aspx?tmclassid=01.15.");
+        string page = site.SignedIn().Get("adminZ/MWebLh/ztoday_chip_hotspot_small.aspx?tmclassid=01.15.");
         Assert.Contains("id=\"Chktm0\" type=\"checkbox\" value=\"01\" checked=\"checked\"", page);
         Assert.Contains("id=\"Chktm4\" type=\"checkbox\" value=\"15\" checked=\"checked\"", page);
         Assert.DoesNotContain("id=\"chkall\" type=\"checkbox\" checked", page);
@@ -62,7 +55,7 @@ public class HotspotTests
     [Fact]
     public void SupplementSettingAndBetsAreSavedAndShown()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/ztoday_chip_hotspot.aspx";
         Assert.Contains(">26001</span>", browser.Get(page));
         browser.PostBack(page, ("__EVENTTARGET", "ButMaxChipWinMoney"), ("TxtMaxMoney", "5000"));
@@ -79,7 +72,7 @@ public class HotspotTests
     [Fact]
     public void BadSupplementNumberOrAmountOrStoppedTypeWritesNothing()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/ztoday_chip_hotspot.aspx";
         Assert.Contains("号码错误", browser.PostBack(page, ("WagerTxt", "05/100;50/10;"), ("ButSaveCje", "补货")));
         Assert.Contains("金额错误", browser.PostBack(page, ("WagerTxt", "05/abc;"), ("ButSaveCje", "补货")));
@@ -98,7 +91,7 @@ public class HotspotTests
     [Fact]
     public void DownloadListsTodaysBetsAfterTheGivenOne()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         Assert.Contains("ztoday_chip_Download_Data.aspx", browser.Get("adminZ/MWebLh/ztoday_chip_Download.aspx"));
         long first = (long)site.Scalar("SELECT min(sysid) FROM tmWin");
         string answer = browser.Get("adminZ/MWebLh/ztoday_chip_Download_Data.aspx?Sysid=" + first);

@@ -16,13 +16,6 @@ public class PropertyEditTests
     static (string, string)[] Fields(string[] values, int first, string button) =>
         values.Select((v, i) => ("TDsx" + (first + i), v)).Append((button, "保存")).ToArray();
 
-    Browser SignedIn()
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn();
-        return browser;
-    }
-
     string[] Snapshot() => site.Sql("SELECT TmCaption || Tmid || TmNo FROM tmCombo UNION ALL SELECT Tmid || tmpropertyCaption || WX FROM tmproperty"
         + " UNION ALL SELECT TmTypeId || TmTypeValue FROM TmType UNION ALL SELECT TmTypeId || TmTypeValue FROM tmTypeSys").Select(r => (string)r[0]).ToArray();
 
@@ -32,7 +25,7 @@ public class PropertyEditTests
         var before = Snapshot();
         try
         {
-            var browser = SignedIn();
+            var browser = site.SignedIn();
             Assert.Contains("value=\"01.13.25.37.49.\" name=\"TDsx7\"", browser.Get(Page));
             Assert.Contains("修改完成", browser.PostBack(Page, Fields(Signs, 1, "ButData")));
             Assert.Equal("01.13.25.37.49.", site.Scalar("SELECT TmNo FROM tmCombo WHERE TmCaption = 'tmproperty' AND Tmid = 1"));
@@ -45,7 +38,7 @@ public class PropertyEditTests
         }
         finally
         {
-            SignedIn().PostBack(Page, Fields(new[] { "07.19.31.43.", "06.18.30.42.", "05.17.29.41.", "04.16.28.40.", "03.15.27.39.", "02.14.26.38.",
+            site.SignedIn().PostBack(Page, Fields(new[] { "07.19.31.43.", "06.18.30.42.", "05.17.29.41.", "04.16.28.40.", "03.15.27.39.", "02.14.26.38.",
                 "01.13.25.37.49.", "12.24.36.48.", "11.23.35.47.", "10.22.34.46.", "09.21.33.45.", "08.20.32.44." }, 1, "ButData"));
         }
         Assert.Equal(before.Where(r => !r.StartsWith("tmpropertytype") && !r.StartsWith("TmQianHou") && !r.StartsWith("tmproperty_td")),
@@ -55,7 +48,7 @@ public class PropertyEditTests
     [Fact]
     public void ElementsAreSavedWithTheirNumbers()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string[] elements = { "01.02.03.04.05.06.07.08.09.10.", "11.12.13.14.15.16.17.18.19.20.", "21.22.23.24.25.26.27.28.29.30.",
             "31.32.33.34.35.36.37.38.39.40.", "41.42.43.44.45.46.47.48.49." };
         Assert.Contains("name=\"TDsx32\"", browser.Get(Page));
@@ -69,7 +62,7 @@ public class PropertyEditTests
     public void BadNumberOrMissingSignRowChangesNothing()
     {
         var before = Snapshot();
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         var bad = (string[])Signs.Clone();
         bad[11] = "08.20.32.44.50.";
         Assert.Contains("错误信息", browser.PostBack(Page, Fields(bad, 1, "ButData")));

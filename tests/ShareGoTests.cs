@@ -10,17 +10,10 @@ public class ShareGoTests
 
     const string Page = "adminZ/MWebLh/ztoday_chip_go.aspx";
 
-    Browser SignedIn(string adminId)
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
-        return browser;
-    }
-
     [Fact]
     public void ShareholderPassesSharesOfTwoTypesUp()
     {
-        var browser = SignedIn("S1");
+        var browser = site.SignedIn("S1");
         string list = browser.Get(Page);
         Assert.Equal(new[] { "总计", "", "5", "530", "", "7,690", "", "2.65", "", "159", "" }, Html.Row(list, "总计"));
         // what the page's script does: "TmTypeId$PercentNum;" a row, the new share for 01 and 52
@@ -38,7 +31,7 @@ public class ShareGoTests
     [Fact]
     public void AdministratorSeesTheListWithoutShareSelects()
     {
-        string list = SignedIn("admin").Get(Page);
+        string list = site.SignedIn("admin").Get(Page);
         Assert.Equal(5, Html.DataRows(list));
         Assert.DoesNotContain("SelectPN0", list);
         Assert.DoesNotContain("id=\"ButOk\"", list);
@@ -48,11 +41,11 @@ public class ShareGoTests
     public void ManagerWithoutShareOrRightOrOpenPeriodIsRefused()
     {
         site.Sql("UPDATE v_ManageAdmin_login SET PercentNum = 0 WHERE AdminId = 'S1'");
-        Assert.Contains("成数(股份)为零不能走单", SignedIn("S1").Get(Page));
+        Assert.Contains("成数(股份)为零不能走单", site.SignedIn("S1").Get(Page));
         site.Sql("UPDATE v_ManageAdmin_login SET PercentNum = 2, ChipGo = '0' WHERE AdminId = 'G1'");
-        Assert.Contains("走单功能被禁用", SignedIn("G1").Get(Page));
+        Assert.Contains("走单功能被禁用", site.SignedIn("G1").Get(Page));
         site.Sql("UPDATE TmNoWin SET tmwinend = '2020-01-01 00:00:00'");
-        string closed = SignedIn("A1").Get(Page);
+        string closed = site.SignedIn("A1").Get(Page);
         Assert.Contains("已封盘不能走单", closed);
         Assert.Equal(0, Html.DataRows(closed));
     }

@@ -102,6 +102,14 @@ public sealed class SiteFixture : IDisposable
 
     public Browser NewBrowser() => new Browser(BaseUrl);
 
+    /// <summary>A browser signed in as the administrator, or as a manager of Seed (password "pw").</summary>
+    public Browser SignedIn(string adminId = "admin")
+    {
+        var browser = NewBrowser();
+        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
+        return browser;
+    }
+
     public void Dispose()
     {
         try { host.Kill(true); host.WaitForExit(10000); } catch (InvalidOperationException) { }

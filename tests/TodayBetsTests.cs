@@ -6,17 +6,10 @@ public class TodayBetsTests
     readonly SiteFixture site;
     public TodayBetsTests(SiteFixture site) { this.site = site; Seed.Bets(site); }
 
-    Browser SignedIn(string adminId = "admin")
-    {
-        var browser = site.NewBrowser();
-        browser.SignIn(adminId, adminId == "admin" ? "admin123" : "pw");
-        return browser;
-    }
-
     [Fact]
     public void OpenBetListShowsTheBranchBetsWithTheirTotals()
     {
-        string page = SignedIn().Get("adminZ/MWebLh/ztoday_chip_list.aspx");
+        string page = site.SignedIn().Get("adminZ/MWebLh/ztoday_chip_list.aspx");
         Assert.Equal(5, Html.DataRows(page));
         Assert.Contains("show_more('ChipId=", page);
         Assert.Equal(new[] { "总计", "5", "530", "265", "3580" }, Html.Row(page, "总计"));
@@ -26,7 +19,7 @@ public class TodayBetsTests
     [Fact]
     public void OpenBetListNarrowsToOneLevelWithTheAShare()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string agents = browser.Get("adminZ/MWebLh/ztoday_chip_list.aspx?ltype=LD");
         Assert.DoesNotContain("alert(", agents);
         Assert.Equal(5, Html.DataRows(agents));
@@ -40,7 +33,7 @@ public class TodayBetsTests
     public void OpenBetListSendsAManagerWithoutTheRightBack()
     {
         site.Sql("UPDATE v_ManageAdmin_login SET ChipList = '0' WHERE AdminId = 'S1'");
-        string page = SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_list.aspx");
+        string page = site.SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_list.aspx");
         Assert.Contains("history.back()", page);
         Assert.Equal(0, Html.DataRows(page));
     }
@@ -48,7 +41,7 @@ public class TodayBetsTests
     [Fact]
     public void DetailListFiltersByMemberAndTypeWithTheLevelShare()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         string member = browser.Get("adminZ/MWebLh/ztoday_chip.aspx?UserId=M2");
         Assert.DoesNotContain("alert(", member);
         Assert.Equal(3, Html.DataRows(member));
@@ -62,19 +55,19 @@ public class TodayBetsTests
     [Fact]
     public void DetailListSendsBackAskingAboveOwnLevelAndHidesAStoppedGame()
     {
-        Assert.Contains("history.back()", SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip.aspx?AdminLevel=0"));
+        Assert.Contains("history.back()", site.SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip.aspx?AdminLevel=0"));
         site.Sql("UPDATE TmNoWin SET tmwinend = '2020-01-01 00:00:00'");
-        Assert.Equal(0, Html.DataRows(SignedIn().Get("adminZ/MWebLh/ztoday_chip.aspx")));
+        Assert.Equal(0, Html.DataRows(site.SignedIn().Get("adminZ/MWebLh/ztoday_chip.aspx")));
     }
 
     [Fact]
     public void SumsByTypeForTheManagersLevel()
     {
-        string admin = SignedIn().Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=admin&Select_Tj=2");
+        string admin = site.SignedIn().Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=admin&Select_Tj=2");
         Assert.Equal(5, Html.DataRows(admin));
         Assert.Contains("ztoday_chip.aspx?TmTypeId=1507&AdminLevel=0&ctype=TM", admin);
         Assert.Equal(new[] { "总计", "5", "530", "7,690", "5.3", "265" }, Html.Row(admin, "总计"));
-        string shareholder = SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=S1&Select_Tj=2&Select_Order=2");
+        string shareholder = site.SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip_sum.aspx?UserId=S1&Select_Tj=2&Select_Order=2");
         Assert.Equal(new[] { "总计", "5", "530", "7,690", "2.65", "159" }, Html.Row(shareholder, "总计"));
         // by amount within the class: ascending puts 49 (50) before 05 (100), descending after
         Assert.True(admin.IndexOf(">49</a>") < admin.IndexOf(">05</a>"));
@@ -84,7 +77,7 @@ public class TodayBetsTests
     [Fact]
     public void SumsByMemberWithTheLevelShare()
     {
-        string page = SignedIn().Get("adminZ/MWebLh/ztoday_data_User.aspx?wtype=0");
+        string page = site.SignedIn().Get("adminZ/MWebLh/ztoday_data_User.aspx?wtype=0");
         Assert.Equal(2, Html.DataRows(page));
         Assert.Equal("300", Html.Row(page, ">M1<")[4]);
         Assert.Equal("230", Html.Row(page, ">M2<")[4]);
@@ -94,7 +87,7 @@ public class TodayBetsTests
     [Fact]
     public void EditingABetSavesItAndReloadsTheList()
     {
-        var browser = SignedIn();
+        var browser = site.SignedIn();
         long id = (long)site.Scalar("SELECT sysid FROM tmWin WHERE TmTypeId = '54'");
         string path = "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id;
         Assert.Contains("value=\"55\"", browser.Get(path));
@@ -107,7 +100,7 @@ public class TodayBetsTests
     [Fact]
     public void EditingAnUnknownBetSaysSoAndHidesSave()
     {
-        string page = SignedIn().Get("adminZ/MWebLh/admin/EditChip.aspx?ChipId=9999");
+        string page = site.SignedIn().Get("adminZ/MWebLh/admin/EditChip.aspx?ChipId=9999");
         Assert.Contains("無註單號", page);
         Assert.DoesNotContain("id=\"ButData\"", page);
     }
