@@ -15,7 +15,7 @@ namespace System.Data.OleDb
         public OleDbException(string message, Exception inner) : base(message, inner) { }
     }
 
-    public class OleDbConnection : IDisposable
+    public class OleDbConnection
     {
         static OleDbConnection()
         {
@@ -44,11 +44,6 @@ namespace System.Data.OleDb
         public void Close()
         {
             Inner.Close();
-        }
-
-        public void Dispose()
-        {
-            Inner.Dispose();
         }
 
         public OleDbTransaction BeginTransaction()
