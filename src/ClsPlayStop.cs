@@ -21,8 +21,8 @@ public class ClsPlayStop
         {
             DateTime vNow = ClsGetNow.GetNowTimeZone(vTimeZone);
             if (myReader["WinState"].ToString() == "0"
-                && vNow >= DateTime.Parse(myReader["tmwinstart"].ToString())
-                && vNow < DateTime.Parse(myReader["tmwinstop"].ToString()))
+                && vNow >= Convert.ToDateTime(myReader["tmwinstart"])
+                && vNow < Convert.ToDateTime(myReader["tmwinstop"]))
                 vStop = "play";
         }
         myReader.Close();
