@@ -19,8 +19,11 @@ CREATE TABLE tmWin (
   ManageDelete INTEGER DEFAULT 0, ChipSupplement INTEGER DEFAULT 0, ChipEdit INTEGER DEFAULT 0);
 
 CREATE VIEW v_tmWin AS SELECT * FROM tmWin;
+-- A manager passing shares up: the tenths a level gives up go to the level above (B to A, C to B, D to C).
 CREATE TRIGGER v_tmWin_update INSTEAD OF UPDATE ON v_tmWin BEGIN
-  UPDATE tmWin SET PercentNumA = NEW.PercentNumA, PercentNumB = NEW.PercentNumB, PercentNumC = NEW.PercentNumC,
+  UPDATE tmWin SET PercentNumA = NEW.PercentNumA + OLD.PercentNumB - NEW.PercentNumB,
+    PercentNumB = NEW.PercentNumB + OLD.PercentNumC - NEW.PercentNumC,
+    PercentNumC = NEW.PercentNumC + OLD.PercentNumD - NEW.PercentNumD,
     PercentNumD = NEW.PercentNumD WHERE sysid = OLD.sysid;
 END;
 

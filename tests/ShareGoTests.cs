@@ -26,6 +26,23 @@ public class ShareGoTests
         Assert.Equal(3.0, site.Scalar("SELECT PercentNumB FROM tmWin WHERE TmTypeId = '54'"));
         // 150 at 2 tenths + 200 at 1.5 + 180 at 3: 30 + 30 + 54
         Assert.Equal("114", Html.Row(browser.Get(Page), "总计")[9]);
+        // what S1 gave up went to the company: A 5 + 3 - 2 on 01, 5 + 3 - 1.5 on 52; 90 + 130 + 90
+        Assert.Equal(6.0, site.Scalar("SELECT min(PercentNumA) FROM tmWin WHERE TmTypeId = '01'"));
+        Assert.Equal(6.5, site.Scalar("SELECT PercentNumA FROM tmWin WHERE TmTypeId = '52'"));
+        Assert.Equal("310", Html.Row(site.SignedIn().Get("adminZ/MWebLh/ztoday_chip_list.aspx"), "总计")[3]);
+    }
+
+    [Fact]
+    public void GeneralAgentPassesSharesUpToTheShareholder()
+    {
+        var browser = site.SignedIn("G1");
+        string list = browser.Get(Page);
+        var types = Regex.Matches(list, "id=\"PNN\\d+\"[^>]*>([^<]*)<").Select(m => m.Groups[1].Value).ToList();
+        string wager = string.Concat(types.Select(t => t + "$" + (t == "54" ? "0.5" : "1") + ";"));
+        Assert.Contains("管理走单提交完成", browser.PostBack(Page, ("WagerTxt", wager), ("ButOk", "提交走单")));
+        var big = site.Sql("SELECT PercentNumA, PercentNumB, PercentNumC, PercentNumD FROM tmWin WHERE TmTypeId = '54'")[0];
+        Assert.Equal(new object[] { 5.0, 3.5, 0.5, 1.0 }, big);
+        Assert.Equal(0L, site.Scalar("SELECT count(*) FROM tmWin WHERE PercentNumA + PercentNumB + PercentNumC + PercentNumD <> 10"));
     }
 
     [Fact]
