@@ -1,5 +1,6 @@
 -- The database of the back office (SQLite), made by start.sh when web/App_Data has none.
--- Money, odds and shares are DOUBLE; times are DATETIME stored as 'yyyy-MM-dd HH:mm:ss'.
+-- Money, odds and shares are DOUBLE (a bet's stake and odds refuse what is no number); times are
+-- DATETIME stored as 'yyyy-MM-dd HH:mm:ss'.
 
 CREATE TABLE v_ManageAdmin_login (
   AdminId TEXT PRIMARY KEY, Adminname TEXT, pwd TEXT, CoNo TEXT, class_id TEXT, flag TEXT DEFAULT '1',
@@ -11,12 +12,18 @@ CREATE TABLE tmWin (
   sysid INTEGER PRIMARY KEY AUTOINCREMENT, tmDateNo INTEGER, CoNo TEXT, class_id TEXT,
   UserId TEXT, UserName TEXT, UserLevel INTEGER DEFAULT 0, userDate DATETIME, IpAddress TEXT DEFAULT '',
   tmnouser INTEGER DEFAULT 0, TmClassId TEXT, TmClassName TEXT, TmTypeId TEXT, TmTypeName TEXT,
-  tmno TEXT, tmnoMemo TEXT, tmnoValue TEXT, tmje DOUBLE, TmTypePl DOUBLE, RateMoney DOUBLE DEFAULT 1,
+  tmno TEXT, tmnoMemo TEXT, tmnoValue TEXT, tmje DOUBLE CONSTRAINT tmje_number CHECK (typeof(tmje) IN ('integer', 'real')),
+  TmTypePl DOUBLE CONSTRAINT TmTypePl_number CHECK (typeof(TmTypePl) IN ('integer', 'real')), RateMoney DOUBLE DEFAULT 1,
   TmTypeFs DOUBLE DEFAULT 0, TmTypeFsA DOUBLE DEFAULT 0, TmTypeFsB DOUBLE DEFAULT 0, TmTypeFsC DOUBLE DEFAULT 0, TmTypeFsD DOUBLE DEFAULT 0,
   PercentNumA DOUBLE DEFAULT 0, PercentNumB DOUBLE DEFAULT 0, PercentNumC DOUBLE DEFAULT 0, PercentNumD DOUBLE DEFAULT 0,
   AdminIdA TEXT DEFAULT '', AdminIdB TEXT DEFAULT '', AdminnameB TEXT DEFAULT '', AdminIdC TEXT DEFAULT '', AdminnameC TEXT DEFAULT '',
   AdminId TEXT DEFAULT '', Adminname TEXT DEFAULT '', tmwinje DOUBLE DEFAULT 0, manageover INTEGER DEFAULT 0,
   ManageDelete INTEGER DEFAULT 0, ChipSupplement INTEGER DEFAULT 0, ChipEdit INTEGER DEFAULT 0);
+
+-- While a bet is open, tmwinje is what it would win: it follows an edit of the stake or the odds.
+CREATE TRIGGER tmWin_possible_win AFTER UPDATE OF tmje, TmTypePl ON tmWin WHEN NEW.manageover = 0 BEGIN
+  UPDATE tmWin SET tmwinje = NEW.tmje * NEW.TmTypePl - NEW.tmje WHERE sysid = NEW.sysid;
+END;
 
 CREATE VIEW v_tmWin AS SELECT * FROM tmWin;
 -- A manager passing shares up: the tenths a level gives up go to the level above (B to A, C to B, D to C).

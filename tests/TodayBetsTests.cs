@@ -93,8 +93,27 @@ public class TodayBetsTests
         Assert.Contains("value=\"55\"", browser.Get(path));
         string saved = browser.PostBack(path, ("SelectTm", "55"), ("TxttmnoMemo", "大小 小"), ("TxttmnoValue", ""), ("Txttmwinje", "150"), ("TxttmplValue", "1.9"), ("ButData", "保存"));
         Assert.Contains("this.parent.EChipOver()", saved);
-        var row = site.Sql("SELECT TmTypeId, tmnoMemo, tmje, TmTypePl, ChipEdit FROM tmWin WHERE sysid = @p0", id)[0];
-        Assert.Equal(new object[] { "55", "大小 小", 150.0, 1.9, 2L }, row);
+        var row = site.Sql("SELECT TmTypeId, tmnoMemo, tmje, TmTypePl, ChipEdit, tmwinje FROM tmWin WHERE sysid = @p0", id)[0];
+        // the open bet's possible win follows: 150 * 1.9 - 150
+        Assert.Equal(new object[] { "55", "大小 小", 150.0, 1.9, 2L, 135.0 }, row);
+    }
+
+    [Fact]
+    public void EditingRefusesWhatIsNoNumberAndLeavesAPaidOutResult()
+    {
+        var browser = site.SignedIn();
+        long id = (long)site.Scalar("SELECT sysid FROM tmWin WHERE TmTypeId = '52'");
+        string path = "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id;
+        foreach (var (stake, odds) in new[] { ("abc", "1.95"), ("200", "") })
+        {
+            string refused = browser.PostBack(path, ("SelectTm", "52"), ("TxttmnoMemo", "单双 单"), ("TxttmnoValue", ""), ("Txttmwinje", stake), ("TxttmplValue", odds), ("ButData", "保存"));
+            Assert.Contains("alert('提示信息！", refused);
+            Assert.DoesNotContain("EChipOver()", refused);
+        }
+        Assert.Equal(new object[] { 200.0, 1.95, 190.0, 0L }, site.Sql("SELECT tmje, TmTypePl, tmwinje, ChipEdit FROM tmWin WHERE sysid = @p0", id)[0]);
+        site.Sql("UPDATE tmWin SET manageover = 1, tmwinje = -200 WHERE sysid = @p0", id);
+        browser.PostBack(path, ("SelectTm", "52"), ("TxttmnoMemo", "单双 单"), ("TxttmnoValue", ""), ("Txttmwinje", "300"), ("TxttmplValue", "1.95"), ("ButData", "保存"));
+        Assert.Equal(new object[] { 300.0, -200.0 }, site.Sql("SELECT tmje, tmwinje FROM tmWin WHERE sysid = @p0", id)[0]);
     }
 
     [Fact]
