@@ -3,8 +3,12 @@
 // work to SQLite through Mono.Data.Sqlite, turning the Jet SQL they send into SQLite's:
 // "select top N" becomes "... LIMIT N", Now() and Choose() are SQLite functions, and a select
 // list item that uses an alias defined earlier in the same list gets that alias's expression.
+// A "?" value written as a date in a usual form (yyyy-M-d or yyyy/M/d, with an optional H:m or
+// H:m:s) is passed on as yyyy-MM-dd or yyyy-MM-dd HH:mm:ss, the form the readers parse, and one
+// that is no real date is refused, as Jet does with a date column.
 // Compiled into the site's DLL, so these classes win over System.Data's (warning CS0436).
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
@@ -136,7 +140,7 @@ namespace System.Data.OleDb
                     if (Transaction != null)
                         command.Transaction = Transaction.Inner;
                     foreach (object value in parameters.Values)
-                        command.Parameters.Add(new SqliteParameter { Value = value ?? DBNull.Value });
+                        command.Parameters.Add(new SqliteParameter { Value = JetSql.Value(value) ?? DBNull.Value });
                     try
                     {
                         return action(command);
@@ -207,6 +211,21 @@ namespace System.Data.OleDb
     {
         private static readonly Regex Top = new Regex(@"^\s*select\s+top\s+(\d+)\s+", RegexOptions.IgnoreCase);
         private static readonly Regex MissingColumn = new Regex(@"no such column: (\w+)");
+        private static readonly Regex DateText = new Regex(@"^\s*\d{4}[-/]\d{1,2}[-/]\d{1,2}(\s+\d{1,2}:\d{1,2}(:\d{1,2})?)?\s*$");
+        private static readonly string[] DateForms = { "yyyy-M-d", "yyyy-M-d H:m", "yyyy-M-d H:m:s" };
+
+        /// <summary>A date written in a usual form, in the one form of the database; else the value.</summary>
+        public static object Value(object value)
+        {
+            Match date = DateText.Match(value as string ?? "");
+            if (!date.Success)
+                return value;
+            string text = ((string)value).Trim();
+            DateTime parsed;
+            if (!DateTime.TryParseExact(text.Replace('/', '-'), DateForms, CultureInfo.InvariantCulture, DateTimeStyles.AllowInnerWhite, out parsed))
+                throw new OleDbException("Data type mismatch: " + text + " is no date", null);
+            return parsed.ToString(date.Groups[1].Success ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
 
         public static string Translate(string sql)
         {

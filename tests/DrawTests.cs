@@ -66,17 +66,41 @@ public class DrawTests
     {
         site.Sql("UPDATE TmNoWin SET WinState = 2, TmZm = 5");
         var browser = site.SignedIn();
-        const string page = "adminZ/MWebLh/WebAwardNext.aspx";
-        Assert.Contains("value=\"26001\"", browser.Get(page));
-        string saved = browser.PostBack(page, ("Ttmwinno", "26002"), ("TtmwinName", "26002"), ("Ttmwindate", "2026-12-20"), ("TtmwindateTH", "21"), ("TtmwindateTM", "30"),
-            ("Ttmwinstart", "2026-12-01"), ("TtmwinstartTH", "08"), ("TtmwinstartTM", "00"), ("Ttmwinzmend", "2099-12-20"), ("TtmwinzmendTH", "21"), ("TtmwinzmendTM", "15"),
-            ("Ttmwinend", "2099-12-20"), ("TtmwinendTH", "21"), ("TtmwinendTM", "30"), ("Ttmwinmemo", "m"), ("TtmManageMemo", "a"), ("TxtDelayTime", "5"), ("ButData", "保存下一期"));
-        Assert.Contains("下期开奖信息设置完成", saved);
-        Assert.Equal(new object[] { 26002L, 0L, 0L, "2026-12-01 08:00" }, site.Sql("SELECT tmwinno, WinState, TmZm, tmwinstart FROM TmNoWin")[0]);
+        Assert.Contains("value=\"26001\"", browser.Get(NextPeriodPage));
+        Assert.Contains("下期开奖信息设置完成", NextPeriod(browser, "2026-12-20"));
+        // the start time typed as 9 and 5 is stored as Jet stores a time, and read back
+        Assert.Equal(new object[] { 26002L, 0L, 0L, "2026-12-01 09:05:00" }, site.Sql("SELECT tmwinno, WinState, TmZm, tmwinstart FROM TmNoWin")[0]);
+        Assert.Matches("id=\"TtmwinstartTH\"[^>]*value=\"09\"[^>]*/>:<input[^>]*value=\"05\"", browser.Get(NextPeriodPage));
         Assert.Contains("第26002期 play", browser.Get("Login.aspx"));
-        string messages = browser.PostBack(page, ("Ttmwinmemo", "new member message"), ("TtmManageMemo", "new manager message"), ("ButEssage", "保存信息"));
+        string messages = browser.PostBack(NextPeriodPage, ("Ttmwinmemo", "new member message"), ("TtmManageMemo", "new manager message"), ("ButEssage", "保存信息"));
         Assert.Contains("信息设置完成", messages);
         Assert.Equal("new member message", site.Scalar("SELECT tmwinmemo FROM TmNoWin"));
+    }
+
+    const string NextPeriodPage = "adminZ/MWebLh/WebAwardNext.aspx";
+
+    /// <summary>Saves period 26002 drawn on date, open from 2026-12-01 9:5 to 2099.</summary>
+    static string NextPeriod(Browser browser, string date) => browser.PostBack(NextPeriodPage, ("Ttmwinno", "26002"), ("TtmwinName", "26002"),
+        ("Ttmwindate", date), ("TtmwindateTH", "21"), ("TtmwindateTM", "30"), ("Ttmwinstart", "2026-12-01"), ("TtmwinstartTH", "9"), ("TtmwinstartTM", "5"),
+        ("Ttmwinzmend", "2099-12-20"), ("TtmwinzmendTH", "21"), ("TtmwinzmendTM", "15"), ("Ttmwinend", "2099-12-20"), ("TtmwinendTH", "21"), ("TtmwinendTM", "30"),
+        ("Ttmwinmemo", "m"), ("TtmManageMemo", "a"), ("TxtDelayTime", "5"), ("ButData", "保存下一期"));
+
+    [Fact]
+    public void DatesThatAreNoDatesAreRefusedAndThePagesStillOpen()
+    {
+        site.Sql("UPDATE TmNoWin SET WinState = 2, TmZm = 5");
+        var browser = site.SignedIn();
+        string refused = NextPeriod(browser, "2026-13-45");
+        Assert.Contains("alert('提示信息！", refused);
+        Assert.DoesNotContain("下期开奖信息设置完成", refused);
+        Assert.Equal(26001L, site.Scalar("SELECT tmwinno FROM TmNoWin"));
+        Assert.Contains("第26001期", site.SignedIn().Get("Login.aspx"));
+        var numbers = new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n));
+        string record = browser.PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx", numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026-02-30"), ("TmOk", "写入") }).ToArray());
+        Assert.Contains("alert('提示信息！", record);
+        Assert.Equal(0L, site.Scalar("SELECT count(*) FROM TmNoKJ"));
+        browser.Get("adminZ/MWebLh/WebWinResult.aspx");
+        Assert.Equal(System.Net.HttpStatusCode.OK, browser.Last.StatusCode);
     }
 
     [Fact]
@@ -94,10 +118,10 @@ public class DrawTests
         var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/webAwardRecordAdd.aspx";
         var numbers = new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n));
-        string added = browser.PostBack(page, numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026-12-13"), ("TmOk", "写入") }).ToArray());
+        string added = browser.PostBack(page, numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026/12/13"), ("TmOk", "写入") }).ToArray());
         Assert.Contains("写入完成", added);
-        Assert.Equal(new object[] { 26001L, 30L, 272L, "da", "sa", "dr", "da", "sa" },
-            site.Sql("SELECT TmNo, TmZm, TmZmSum, TmZmDa, TmZmXa, TmZmHeda, TmZmSumda, TmZmSumxa FROM TmNoKJ")[0]);
+        Assert.Equal(new object[] { 26001L, "2026-12-13", 30L, 272L, "da", "sa", "dr", "da", "sa" },
+            site.Sql("SELECT TmNo, TmDate, TmZm, TmZmSum, TmZmDa, TmZmXa, TmZmHeda, TmZmSumda, TmZmSumxa FROM TmNoKJ")[0]);
         string history = site.NewBrowser().Get("adminZ/MWebLh/WebWinResult.aspx?CoNo=123");
         Assert.Matches("background=\"../imagesBall/r.gif\"[^>]*>30<", history);
         Assert.Equal(1, history.Split("ball_td").Length / 7);

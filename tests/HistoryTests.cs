@@ -5,16 +5,17 @@ public class HistoryTests
 {
     readonly SiteFixture site;
 
-    /// <summary>The five bets paid out: M1's in period 26000 on 12-10, M2's in 26001 on 12-13.</summary>
+    /// <summary>The five bets paid out: M1's in period 26000 on 12-05, M2's in 26001 on 12-13.</summary>
     public HistoryTests(SiteFixture site)
     {
         this.site = site;
         Seed.Bets(site);
         site.Sql("UPDATE tmWin SET manageover = 1, tmwinje = -tmje; UPDATE tmWin SET tmwinje = 2025 WHERE tmnoValue = '49';"
-            + "UPDATE tmWin SET tmDateNo = 26000, userDate = '2026-12-10 10:00:00' WHERE UserId = 'M1'");
+            + "UPDATE tmWin SET tmDateNo = 26000, userDate = '2026-12-05 10:00:00' WHERE UserId = 'M1'");
     }
 
-    const string December = "&date_start=2026-12-01&date_end=2026-12-31";
+    // typed unpadded: as text, 2026-12-05 would come before 2026-12-1
+    const string December = "&date_start=2026-12-1&date_end=2026-12-31";
 
     [Fact]
     public void SumsByTypeOverTheDateRange()
