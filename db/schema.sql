@@ -34,8 +34,8 @@ CREATE TRIGGER v_tmWin_update INSTEAD OF UPDATE ON v_tmWin BEGIN
     PercentNumD = NEW.PercentNumD WHERE sysid = OLD.sysid;
 END;
 
--- Every game's bets; only Mark Six (chiptype 0) here.
-CREATE VIEW v_zhwin AS SELECT 'TM-' || sysid AS SYSID, 0 AS chiptype, tmDateNo, CoNo, class_id, UserId, UserName,
+-- Every game's bets; only Mark Six (chiptype 0) here. The number is padded to sort as the bets.
+CREATE VIEW v_zhwin AS SELECT 'TM-' || printf('%010d', sysid) AS SYSID, 0 AS chiptype, tmDateNo, CoNo, class_id, UserId, UserName,
   UserLevel, userDate, tmnouser, TmClassId, TmClassName, TmTypeId, TmTypeName, tmno, tmnoMemo, tmnoValue, tmje,
   TmTypePl, TmTypeFs, TmTypeFsA, TmTypeFsB, TmTypeFsC, TmTypeFsD, PercentNumA, PercentNumB, PercentNumC, PercentNumD,
   AdminIdA, AdminIdB, AdminIdC, AdminId, Adminname, tmwinje, manageover, ManageDelete, ChipSupplement FROM tmWin;
@@ -52,13 +52,14 @@ CREATE VIEW v_tmwinChipSum_SpuerA AS SELECT tmDateNo, CoNo, min(class_id) AS cla
   FROM tmWin WHERE manageover = 0 AND ManageDelete = 0
   GROUP BY tmDateNo, CoNo, AdminIdA, TmClassId, TmClassName, TmTypeId, tmNo, PercentNumA;
 CREATE VIEW V_ZhwinChipSum_SpuerA AS SELECT 0 AS chiptype, * FROM v_tmwinChipSum_SpuerA;
-CREATE VIEW V_ZhWinManageSum_Tmno_SpuerA AS SELECT 0 AS chiptype, tmDateNo, substr(userDate, 1, 10) AS tmDate,
+CREATE VIEW V_ZhWinManageSum_Tmno_SpuerA AS SELECT 0 AS chiptype, tmDateNo,
+  (SELECT max(substr(p.userDate, 1, 10)) FROM tmWin p WHERE p.tmDateNo = tmWin.tmDateNo AND p.CoNo = tmWin.CoNo) AS tmDate,
   CoNo, min(class_id) AS class_id, AdminIdA AS AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName,
   PercentNumA AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl, sum(tmwinje) AS Tmwinje,
   sum(tmje) AS Tmjesum, sum(tmje * TmTypeFsA) / sum(tmje) AS TmTypeFs, sum(tmje * TmTypeFsA / 100) AS TmFsje,
   count(*) AS tmNumber, sum(tmwinje * PercentNumA / 10) AS TmjePercent
   FROM tmWin WHERE manageover = 1 AND ManageDelete = 0
-  GROUP BY tmDateNo, substr(userDate, 1, 10), CoNo, AdminIdA, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumA;
+  GROUP BY tmDateNo, CoNo, AdminIdA, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumA;
 
 CREATE VIEW v_tmwinChipSum_SpuerB AS SELECT tmDateNo, CoNo, min(class_id) AS class_id, AdminIdB AS AdminId, TmClassId,
   TmClassName, TmTypeId, tmNo, PercentNumB AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl,
@@ -67,13 +68,14 @@ CREATE VIEW v_tmwinChipSum_SpuerB AS SELECT tmDateNo, CoNo, min(class_id) AS cla
   FROM tmWin WHERE manageover = 0 AND ManageDelete = 0
   GROUP BY tmDateNo, CoNo, AdminIdB, TmClassId, TmClassName, TmTypeId, tmNo, PercentNumB;
 CREATE VIEW V_ZhwinChipSum_SpuerB AS SELECT 0 AS chiptype, * FROM v_tmwinChipSum_SpuerB;
-CREATE VIEW V_ZhWinManageSum_Tmno_SpuerB AS SELECT 0 AS chiptype, tmDateNo, substr(userDate, 1, 10) AS tmDate,
+CREATE VIEW V_ZhWinManageSum_Tmno_SpuerB AS SELECT 0 AS chiptype, tmDateNo,
+  (SELECT max(substr(p.userDate, 1, 10)) FROM tmWin p WHERE p.tmDateNo = tmWin.tmDateNo AND p.CoNo = tmWin.CoNo) AS tmDate,
   CoNo, min(class_id) AS class_id, AdminIdB AS AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName,
   PercentNumB AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl, sum(tmwinje) AS Tmwinje,
   sum(tmje) AS Tmjesum, sum(tmje * TmTypeFsB) / sum(tmje) AS TmTypeFs, sum(tmje * TmTypeFsB / 100) AS TmFsje,
   count(*) AS tmNumber, sum(tmwinje * PercentNumB / 10) AS TmjePercent
   FROM tmWin WHERE manageover = 1 AND ManageDelete = 0
-  GROUP BY tmDateNo, substr(userDate, 1, 10), CoNo, AdminIdB, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumB;
+  GROUP BY tmDateNo, CoNo, AdminIdB, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumB;
 
 CREATE VIEW v_tmwinChipSum_SpuerC AS SELECT tmDateNo, CoNo, min(class_id) AS class_id, AdminIdC AS AdminId, TmClassId,
   TmClassName, TmTypeId, tmNo, PercentNumC AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl,
@@ -82,13 +84,14 @@ CREATE VIEW v_tmwinChipSum_SpuerC AS SELECT tmDateNo, CoNo, min(class_id) AS cla
   FROM tmWin WHERE manageover = 0 AND ManageDelete = 0
   GROUP BY tmDateNo, CoNo, AdminIdC, TmClassId, TmClassName, TmTypeId, tmNo, PercentNumC;
 CREATE VIEW V_ZhwinChipSum_SpuerC AS SELECT 0 AS chiptype, * FROM v_tmwinChipSum_SpuerC;
-CREATE VIEW V_ZhWinManageSum_Tmno_SpuerC AS SELECT 0 AS chiptype, tmDateNo, substr(userDate, 1, 10) AS tmDate,
+CREATE VIEW V_ZhWinManageSum_Tmno_SpuerC AS SELECT 0 AS chiptype, tmDateNo,
+  (SELECT max(substr(p.userDate, 1, 10)) FROM tmWin p WHERE p.tmDateNo = tmWin.tmDateNo AND p.CoNo = tmWin.CoNo) AS tmDate,
   CoNo, min(class_id) AS class_id, AdminIdC AS AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName,
   PercentNumC AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl, sum(tmwinje) AS Tmwinje,
   sum(tmje) AS Tmjesum, sum(tmje * TmTypeFsC) / sum(tmje) AS TmTypeFs, sum(tmje * TmTypeFsC / 100) AS TmFsje,
   count(*) AS tmNumber, sum(tmwinje * PercentNumC / 10) AS TmjePercent
   FROM tmWin WHERE manageover = 1 AND ManageDelete = 0
-  GROUP BY tmDateNo, substr(userDate, 1, 10), CoNo, AdminIdC, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumC;
+  GROUP BY tmDateNo, CoNo, AdminIdC, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumC;
 
 CREATE VIEW v_tmwinChipSum_SpuerD AS SELECT tmDateNo, CoNo, min(class_id) AS class_id, AdminId AS AdminId, TmClassId,
   TmClassName, TmTypeId, tmNo, PercentNumD AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl,
@@ -97,13 +100,14 @@ CREATE VIEW v_tmwinChipSum_SpuerD AS SELECT tmDateNo, CoNo, min(class_id) AS cla
   FROM tmWin WHERE manageover = 0 AND ManageDelete = 0
   GROUP BY tmDateNo, CoNo, AdminId, TmClassId, TmClassName, TmTypeId, tmNo, PercentNumD;
 CREATE VIEW V_ZhwinChipSum_SpuerD AS SELECT 0 AS chiptype, * FROM v_tmwinChipSum_SpuerD;
-CREATE VIEW V_ZhWinManageSum_Tmno_SpuerD AS SELECT 0 AS chiptype, tmDateNo, substr(userDate, 1, 10) AS tmDate,
+CREATE VIEW V_ZhWinManageSum_Tmno_SpuerD AS SELECT 0 AS chiptype, tmDateNo,
+  (SELECT max(substr(p.userDate, 1, 10)) FROM tmWin p WHERE p.tmDateNo = tmWin.tmDateNo AND p.CoNo = tmWin.CoNo) AS tmDate,
   CoNo, min(class_id) AS class_id, AdminId AS AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName,
   PercentNumD AS PercentNum, sum(tmje) AS tmje, sum(tmje * TmTypePl) / sum(tmje) AS TmTypePl, sum(tmwinje) AS Tmwinje,
   sum(tmje) AS Tmjesum, sum(tmje * TmTypeFsD) / sum(tmje) AS TmTypeFs, sum(tmje * TmTypeFsD / 100) AS TmFsje,
   count(*) AS tmNumber, sum(tmwinje * PercentNumD / 10) AS TmjePercent
   FROM tmWin WHERE manageover = 1 AND ManageDelete = 0
-  GROUP BY tmDateNo, substr(userDate, 1, 10), CoNo, AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumD;
+  GROUP BY tmDateNo, CoNo, AdminId, TmClassId, TmClassName, TmTypeId, TmTypeName, PercentNumD;
 
 CREATE VIEW V_ZhWinSum_User AS SELECT 0 AS chiptype, CoNo, class_id, AdminId AS Adminid, Adminname, UserId, UserName AS username,
   1 AS tmnumber, tmje, tmje AS tmjesum, tmje * TmTypeFs / 100 AS tmfsje, tmwinje,

@@ -31,6 +31,17 @@ public class HistoryTests
     }
 
     [Fact]
+    public void SumsOneRowAPeriodAndTypeBetOnSeveralDays()
+    {
+        foreach (var (stake, day) in new[] { (60.0, "2026-12-11"), (40.0, "2026-12-12") })
+            site.Sql("UPDATE tmWin SET manageover = 1, tmwinje = -tmje, userDate = @p1 WHERE sysid = @p0", Seed.Bet(site, "M2", "A2", "01", "01", "07", stake, 41.5), day + " 10:00:00");
+        string page = site.SignedIn().Get("adminZ/MWebLh/zhistory_data_sum.aspx?UserId=admin" + December);
+        Assert.Equal(5, Html.DataRows(page));
+        // period 26001's specials: 50 on 12-13, 60 and 40: 3 bets of 150 at 1% rebate, 2025 - 60 - 40, A half
+        Assert.Equal(new[] { "特码", "特码", "3", "150", "41.5", "150", "1", "1.5", "1925", "5", "962.5" }, Html.Row(page, ">150<"));
+    }
+
+    [Fact]
     public void SumsByTypeForALevelAndRefusesALevelAbove()
     {
         string shareholder = site.SignedIn("S1").Get("adminZ/MWebLh/zhistory_data_sum.aspx?AdminLevel=1&UserId=S1" + December);

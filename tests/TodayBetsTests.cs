@@ -53,6 +53,15 @@ public class TodayBetsTests
     }
 
     [Fact]
+    public void DetailListShowsTheNewestOfMoreThanTenBetsFirst()
+    {
+        site.Sql("DELETE FROM tmWin; DELETE FROM sqlite_sequence WHERE name = 'tmWin'");
+        for (int i = 1; i <= 11; i++) Seed.Bet(site, "M1", "A1", "01", "01", i.ToString("00"), 10, 41.5);
+        string page = site.SignedIn().Get("adminZ/MWebLh/ztoday_chip.aspx");
+        Assert.Equal("11", System.Text.RegularExpressions.Regex.Match(page, "chip_delete\\('0','0*(\\d+)'\\)").Groups[1].Value);
+    }
+
+    [Fact]
     public void DetailListSendsBackAskingAboveOwnLevelAndHidesAStoppedGame()
     {
         Assert.Contains("history.back()", site.SignedIn("S1").Get("adminZ/MWebLh/ztoday_chip.aspx?AdminLevel=0"));
