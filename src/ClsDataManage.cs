@@ -133,11 +133,16 @@ public class ClsDataManage
     /// <summary>
     /// Writes the chips of WagerSplit as the company's supplement bets on the special number
     /// (class 01) of period vWinNo, in one transaction: ChipSupplement 1, the shares given, the
-    /// odds read from TmType with the column list vSqlMoneyDt. A stopped type, or any error,
-    /// writes nothing: the page is told why and false comes back.
+    /// odds read from TmType with the column list vSqlMoneyDt. A closed period, a stopped type, or
+    /// any error, writes nothing: the page is told why and false comes back.
     /// </summary>
     public bool DataButtonManageChip(Page vPage, string vGameType, string vChipSpeed, string vTimeZone, string vCoNo, string vAdminId, string vBuyGame, string vWinNo, string vClientIP, string vAdminLevel, string vSqlMoneyDt, string vPercentNumD, string vPercentNumC, string vPercentNumB, string vPercentNumA, int vRandomNo, string vSysNowDt, ArrayList[] vChipArr, OleDbTransaction vTrans)
     {
+        if (new ClsPlayStop().RefreshSessionStop(vPage, vCoNo, vTimeZone, myConnection, "tmwinend", vGameType) != "play")
+        {
+            vPage.Response.Write("<script>alert('提示信息！ 已封盘不能提交！ ')</script>");
+            return false;
+        }
         OleDbCommand myCommand = new OleDbCommand("SELECT TmTypeId, TmTypeName, TmClassId, TmClassName, " + vSqlMoneyDt + " FROM TmType WHERE CoNo = ? and TmClassId = '01'", myConnection);
         myCommand.Parameters.AddWithValue("@CoNo", vCoNo);
         OleDbDataReader myReader = myCommand.ExecuteReader();

@@ -70,7 +70,7 @@ public class HotspotTests
     }
 
     [Fact]
-    public void BadSupplementNumberOrAmountOrStoppedTypeWritesNothing()
+    public void BadSupplementNumberOrAmountOrStoppedTypeOrClosedPeriodWritesNothing()
     {
         var browser = site.SignedIn();
         const string page = "adminZ/MWebLh/ztoday_chip_hotspot.aspx";
@@ -85,6 +85,9 @@ public class HotspotTests
         {
             site.Sql("UPDATE TmType SET TmTypeStop = 0 WHERE TmTypeId = '01'");
         }
+        // closed and drawn: a supplement on the drawn 07 would be a sure win
+        site.Sql("UPDATE TmNoWin SET tmwinend = '2020-01-01 00:00:00', WinState = 1, TmZm = 7");
+        Assert.Contains("已封盘不能提交", browser.PostBack(page, ("WagerTxt", "07/10;"), ("ButSaveCje", "补货")));
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM tmWin WHERE ChipSupplement = 1"));
     }
 
