@@ -95,9 +95,7 @@ public class DrawTests
         Assert.DoesNotContain("下期开奖信息设置完成", refused);
         Assert.Equal(26001L, site.Scalar("SELECT tmwinno FROM TmNoWin"));
         Assert.Contains("第26001期", site.SignedIn().Get("Login.aspx"));
-        var numbers = new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n));
-        string record = browser.PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx", numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026-02-30"), ("TmOk", "写入") }).ToArray());
-        Assert.Contains("alert('提示信息！", record);
+        Assert.Contains("alert('提示信息！", DrawRecord(browser, "2026-02-30"));
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM TmNoKJ"));
         browser.Get("adminZ/MWebLh/WebWinResult.aspx");
         Assert.Equal(System.Net.HttpStatusCode.OK, browser.Last.StatusCode);
@@ -112,14 +110,15 @@ public class DrawTests
         Assert.DoesNotContain("id=\"ButData\"", page);
     }
 
+    /// <summary>Records the draw 44 45 46 47 48 12, special 30, of period 26001 on date.</summary>
+    static string DrawRecord(Browser browser, string date) => browser.PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx",
+        new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n))
+            .Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", date), ("TmOk", "写入") }).ToArray());
+
     [Fact]
     public void DrawRecordIsAddedWithItsFiguresAndListed()
     {
-        var browser = site.SignedIn();
-        const string page = "adminZ/MWebLh/webAwardRecordAdd.aspx";
-        var numbers = new[] { "44", "45", "46", "47", "48", "12", "30" }.Select((n, i) => ("TextBox" + (i + 1), n));
-        string added = browser.PostBack(page, numbers.Concat(new[] { ("TmNoN", "7"), ("Ttmwinno", "26001"), ("TtmwinName", "26001"), ("Ttmwindate", "2026/12/13"), ("TmOk", "写入") }).ToArray());
-        Assert.Contains("写入完成", added);
+        Assert.Contains("写入完成", DrawRecord(site.SignedIn(), "2026/12/13"));
         Assert.Equal(new object[] { 26001L, "2026-12-13", 30L, 272L, "da", "sa", "dr", "da", "sa" },
             site.Sql("SELECT TmNo, TmDate, TmZm, TmZmSum, TmZmDa, TmZmXa, TmZmHeda, TmZmSumda, TmZmSumxa FROM TmNoKJ")[0]);
         string history = site.NewBrowser().Get("adminZ/MWebLh/WebWinResult.aspx?CoNo=123");

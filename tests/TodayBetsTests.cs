@@ -93,6 +93,10 @@ public class TodayBetsTests
         Assert.Equal(new[] { "总计", "5", "530", "530", "10.6", "7160", "3580", "5.3", "7160", "-3580", "-3580" }, Html.Row(page, "总计"));
     }
 
+    /// <summary>Saves the bet of EditChip's path as type typeId with the stake and odds typed.</summary>
+    static string SaveBet(Browser browser, string path, string typeId, string memo, string stake, string odds) =>
+        browser.PostBack(path, ("SelectTm", typeId), ("TxttmnoMemo", memo), ("TxttmnoValue", ""), ("Txttmwinje", stake), ("TxttmplValue", odds), ("ButData", "保存"));
+
     [Fact]
     public void EditingABetSavesItAndReloadsTheList()
     {
@@ -100,7 +104,7 @@ public class TodayBetsTests
         long id = (long)site.Scalar("SELECT sysid FROM tmWin WHERE TmTypeId = '54'");
         string path = "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id;
         Assert.Contains("value=\"55\"", browser.Get(path));
-        string saved = browser.PostBack(path, ("SelectTm", "55"), ("TxttmnoMemo", "大小 小"), ("TxttmnoValue", ""), ("Txttmwinje", "150"), ("TxttmplValue", "1.9"), ("ButData", "保存"));
+        string saved = SaveBet(browser, path, "55", "大小 小", "150", "1.9");
         Assert.Contains("this.parent.EChipOver()", saved);
         var row = site.Sql("SELECT TmTypeId, tmnoMemo, tmje, TmTypePl, ChipEdit, tmwinje FROM tmWin WHERE sysid = @p0", id)[0];
         // the open bet's possible win follows: 150 * 1.9 - 150
@@ -115,13 +119,13 @@ public class TodayBetsTests
         string path = "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id;
         foreach (var (stake, odds) in new[] { ("abc", "1.95"), ("200", "") })
         {
-            string refused = browser.PostBack(path, ("SelectTm", "52"), ("TxttmnoMemo", "单双 单"), ("TxttmnoValue", ""), ("Txttmwinje", stake), ("TxttmplValue", odds), ("ButData", "保存"));
+            string refused = SaveBet(browser, path, "52", "单双 单", stake, odds);
             Assert.Contains("alert('提示信息！", refused);
             Assert.DoesNotContain("EChipOver()", refused);
         }
         Assert.Equal(new object[] { 200.0, 1.95, 190.0, 0L }, site.Sql("SELECT tmje, TmTypePl, tmwinje, ChipEdit FROM tmWin WHERE sysid = @p0", id)[0]);
         site.Sql("UPDATE tmWin SET manageover = 1, tmwinje = -200 WHERE sysid = @p0", id);
-        browser.PostBack(path, ("SelectTm", "52"), ("TxttmnoMemo", "单双 单"), ("TxttmnoValue", ""), ("Txttmwinje", "300"), ("TxttmplValue", "1.95"), ("ButData", "保存"));
+        SaveBet(browser, path, "52", "单双 单", "300", "1.95");
         Assert.Equal(new object[] { 300.0, -200.0 }, site.Sql("SELECT tmje, tmwinje FROM tmWin WHERE sysid = @p0", id)[0]);
     }
 
