@@ -572,6 +572,12 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
                 {
                     vTptId = vdatastr.Substring(0, vdatastr.IndexOf("$"));
                     vPercentNum = vdatastr.Substring(vdatastr.IndexOf("$") + 1);
+                    if (vPercentNum != "" && (double.Parse(vPercentNum) < 0 || double.Parse(vPercentNum) > double.Parse(Session["PercentNum"].ToString())))
+                    {
+                        myConnection.Close();
+                        Response.Write("<script>alert('提示信息！ 走单成数只能在0至" + Session["PercentNum"].ToString() + "之间！ ')</script>");
+                        return;
+                    }
 
                     if (!DataButton(vTptId, vPercentNum, vFieldPercent, vFieldAdmin))
                     {

@@ -55,6 +55,15 @@ public class ShareGoTests
     }
 
     [Fact]
+    public void ShareOutsideTheManagersOwnIsRefused()
+    {
+        var browser = site.SignedIn("S1");
+        foreach (string wager in new[] { "01$5;", "01$-1;" })
+            Assert.Contains("走单成数只能在0至3之间", browser.PostBack(Page, ("WagerTxt", wager), ("ButOk", "提交走单")));
+        Assert.Equal(new object[] { 5.0, 3.0 }, site.Sql("SELECT min(PercentNumA), max(PercentNumB) FROM tmWin WHERE TmTypeId = '01'")[0]);
+    }
+
+    [Fact]
     public void ManagerWithoutShareOrRightOrOpenPeriodIsRefused()
     {
         site.Sql("UPDATE v_ManageAdmin_login SET PercentNum = 0 WHERE AdminId = 'S1'");
