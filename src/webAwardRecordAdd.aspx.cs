@@ -20,7 +20,12 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
         //按返回键返回上一个页面
         if (Request.UrlReferrer != Request.Url)
         {
-            this.CmdCancel.Attributes.Add("onclick", "document.location='" + Request.UrlReferrer + "'");
+            String referrerUrl = "";
+            if (Request.UrlReferrer != null && (Request.UrlReferrer.Scheme == Uri.UriSchemeHttp || Request.UrlReferrer.Scheme == Uri.UriSchemeHttps))
+            {
+                referrerUrl = Request.UrlReferrer.ToString();
+            }
+            this.CmdCancel.Attributes.Add("onclick", "document.location='" + HttpUtility.JavaScriptStringEncode(referrerUrl) + "'");
         }
 
 

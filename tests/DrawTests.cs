@@ -127,6 +127,14 @@ public class DrawTests
     }
 
     [Fact]
+    public void DrawRecordCancelGoesBackToTheReferringPage()
+    {
+        string from = site.BaseUrl + "adminZ/MWebLh/WebWinResult.aspx?note=it%27s";
+        string page = site.SignedIn().Get("adminZ/MWebLh/webAwardRecordAdd.aspx", from);
+        Assert.Contains("document.location=&#39;" + site.BaseUrl + "adminZ/MWebLh/WebWinResult.aspx?note=it\\u0027s&#39;", page);
+    }
+
+    [Fact]
     public void DrawRecordNeedsSevenNumbers()
     {
         string refused = site.SignedIn().PostBack("adminZ/MWebLh/webAwardRecordAdd.aspx", ("TextBox1", "1"), ("TmNoN", "6"), ("Ttmwinno", "26001"), ("TmOk", "写入"));

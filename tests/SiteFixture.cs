@@ -131,9 +131,11 @@ public sealed class Browser
         client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(baseUrl) };
     }
 
-    public string Get(string path)
+    public string Get(string path, string referrer = null)
     {
-        Last = client.GetAsync(path).Result;
+        var request = new HttpRequestMessage(HttpMethod.Get, path);
+        if (referrer != null) request.Headers.Referrer = new Uri(referrer);
+        Last = client.SendAsync(request).Result;
         return Last.Content.ReadAsStringAsync().Result;
     }
 
