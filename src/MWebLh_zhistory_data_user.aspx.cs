@@ -248,15 +248,15 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                     switch (Request.QueryString["ReportType"])
                     {
                         case "sum":
-                            userid = dr["UserId"].ToString();
+                            userid = HttpUtility.HtmlEncode(dr["UserId"].ToString());
                             break;
                         case "fq":
                             tmwinname = int.Parse( dr["chiptype"].ToString());
                             tmwinname2 = dr["tmwinname"].ToString();
-                            userid = dr["UserId"].ToString()+"<br />"+ctypename[tmwinname]+"_"+ tmwinname2; 
+                            userid = HttpUtility.HtmlEncode(dr["UserId"].ToString())+"<br />"+ctypename[tmwinname]+"_"+ HttpUtility.HtmlEncode(tmwinname2); 
                             break;
                         default:
-                            userid = dr["UserId"].ToString();
+                            userid = HttpUtility.HtmlEncode(dr["UserId"].ToString());
                             break;
                     }
 
@@ -265,19 +265,19 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                         "&date_start=" + HttpUtility.UrlEncode(Request.QueryString["date_start"].ToString()) +
                         "&date_end=" + HttpUtility.UrlEncode(Request.QueryString["date_end"].ToString()) +
                         "&ctype=" + HttpUtility.UrlEncode(ltwz2.ToString()) +
-                        "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) +
-                        "&ReportType=" + HttpUtility.UrlEncode(Request.QueryString["ReportType"].ToString()) +
+                        "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"]) +
+                        "&ReportType=" + HttpUtility.UrlEncode(Request.QueryString["ReportType"]) +
                         "\">" + userid + "</a></P>";
 
                     trNew.Controls.Add(tc);
 
 
                     tc = new HtmlTableCell();
-                    tc.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + dr["username"].ToString() + "</P>";
+                    tc.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(dr["username"].ToString()) + "</P>";
                     trNew.Controls.Add(tc);
 
                     tc = new HtmlTableCell();
-                    tc.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + dr["Adminname"].ToString() + "</P>";
+                    tc.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(dr["Adminname"].ToString()) + "</P>";
                     trNew.Controls.Add(tc);
 
 

@@ -125,13 +125,13 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
                     MyDataRow = MyDataSet.Tables["V_TmWinManage"].Rows[ValueNum];
                     MyTableCell = new HtmlTableCell();
                     if (Session["ChipList"].ToString() == "0")
-                    {  MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + MyDataRow["UserId"].ToString() + "</P>"; }
+                    {  MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(MyDataRow["UserId"].ToString()) + "</P>"; }
                     else
-                    {  MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_chip.aspx?Userid=" + MyDataRow["Userid"].ToString() + "&AdminLevel=" + Adminid.ToString() +"&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">" + MyDataRow["UserId"].ToString() + "</a></P>"; }
+                    {  MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_chip.aspx?Userid=" + HttpUtility.UrlEncode(MyDataRow["Userid"].ToString()) + "&AdminLevel=" + Adminid.ToString() +"&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"]) + "\">" + HttpUtility.HtmlEncode(MyDataRow["UserId"].ToString()) + "</a></P>"; }
                     MyTableRow.Controls.Add(MyTableCell);
-                    MyTableCell = new HtmlTableCell(); MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + MyDataRow["username"].ToString() + "</P>";
+                    MyTableCell = new HtmlTableCell(); MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(MyDataRow["username"].ToString()) + "</P>";
                     MyTableRow.Controls.Add(MyTableCell);
-                    MyTableCell = new HtmlTableCell(); MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + MyDataRow["Adminname"].ToString() + "</P>";
+                    MyTableCell = new HtmlTableCell(); MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(MyDataRow["Adminname"].ToString()) + "</P>";
                     MyTableRow.Controls.Add(MyTableCell);
                     MyTableCell = new HtmlTableCell(); MyTableCell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + MyDataRow["tmnumber"].ToString() + "</P>";
                     MyTableRow.Controls.Add(MyTableCell);

@@ -64,4 +64,13 @@ public class HistoryTests
         string later = browser.Get("adminZ/MWebLh/zhistory_data_user.aspx?UserId=admin&wtype=0&ReportType=sum&date_start=2026-12-11&date_end=2026-12-31");
         Assert.Equal(1, Html.DataRows(later));
     }
+
+    [Fact]
+    public void SumsByMemberShowNamesAsTheyAreWithoutReportType()
+    {
+        site.Sql("UPDATE tmWin SET UserName = 'Lee <VIP>' WHERE UserId = 'M1'");
+        string page = site.SignedIn().Get("adminZ/MWebLh/zhistory_data_user.aspx?UserId=admin" + December);
+        Assert.Equal(2, Html.DataRows(page));
+        Assert.Equal("Lee &lt;VIP&gt;", Html.Row(page, ">M1<")[1]);
+    }
 }

@@ -91,6 +91,11 @@ public class TodayBetsTests
         Assert.Equal("300", Html.Row(page, ">M1<")[4]);
         Assert.Equal("230", Html.Row(page, ">M2<")[4]);
         Assert.Equal(new[] { "总计", "5", "530", "530", "10.6", "7160", "3580", "5.3", "7160", "-3580", "-3580" }, Html.Row(page, "总计"));
+        // a name shows as it is, and the page needs no wtype
+        site.Sql("UPDATE tmWin SET UserName = 'Lee <VIP>' WHERE UserId = 'M1'");
+        string named = site.SignedIn().Get("adminZ/MWebLh/ztoday_data_User.aspx");
+        Assert.Equal(2, Html.DataRows(named));
+        Assert.Equal("Lee &lt;VIP&gt;", Html.Row(named, ">M1<")[1]);
     }
 
     /// <summary>Saves the bet of EditChip's path as type typeId with the stake and odds typed.</summary>
