@@ -17,15 +17,15 @@ public partial class adminZ_MWebLh_admin_EditChip : System.Web.UI.Page
         if (ObjSystem.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()) == false) { return; }
         if (Session["AdminLevel"].ToString() != "0")
         {
-            Response.Write("<script>history.back()</script>"); return;
+            Response.Write("<script>history.back()</script>"); Response.End();
         }
         if (Session["EditChip"] == null ||( Session["EditChip"].ToString() != "1" && Session["EditChip"].ToString() != "2"))
         {
-            Response.Write("<script>history.back()</script>"); return;
+            Response.Write("<script>history.back()</script>"); Response.End();
         }
         if (Session["AdminHelper"].ToString() != "0" && Session["ChipList"].ToString() == "0")
         {
-            Response.Write("<script>history.back()</script>"); return;
+            Response.Write("<script>history.back()</script>"); Response.End();
         }
         #endregion
         TableTit.Text = Request.QueryString["ChipId"].ToString();                             //下注ID 

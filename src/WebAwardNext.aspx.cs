@@ -38,7 +38,7 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
-            return;
+            Response.End();
         }
         this.ServerDate.InnerText = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
         if (!this.Page.IsPostBack)

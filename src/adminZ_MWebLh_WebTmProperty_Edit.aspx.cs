@@ -67,7 +67,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
                 MyA = "";
                 MyPowerCode = ""; MyPowerCode = Session["CoNo"].ToString();
                 SystemItemClass myitemclass = new SystemItemClass();
-                { short shorttemp = myitemclass.LoginCodeCheck(this.Page, MyPowerCode, "tm", ref MyMainMenuId, ref MyA, myConnection); if (shorttemp != 1 && shorttemp != 2) { ButData.Visible = false; ButData.Enabled = false; } else { TmPropertyshow("tmproperty"); TmPropertyshow("wx"); } }
+                { short shorttemp = myitemclass.LoginCodeCheck(this.Page, MyPowerCode, "tm", ref MyMainMenuId, ref MyA, myConnection); if (shorttemp != 1 && shorttemp != 2) { ButData.Visible = false; ButData.Enabled = false; ButDataWX.Visible = false; ButDataWX.Enabled = false; } else { TmPropertyshow("tmproperty"); TmPropertyshow("wx"); } }
             }
             myConnection.Close();
         }

@@ -102,6 +102,15 @@ public class DrawTests
     }
 
     [Fact]
+    public void PeriodMessagesAreRefusedBelowTheAdministrator()
+    {
+        string memo = (string)site.Scalar("SELECT tmwinmemo FROM TmNoWin");
+        string refused = site.SignedIn("S1").PostBack(NextPeriodPage, ("Ttmwinmemo", "message of S1"), ("TtmManageMemo", "m"), ("ButEssage", "保存信息"));
+        Assert.DoesNotContain("信息设置完成", refused);
+        Assert.Equal(memo, site.Scalar("SELECT tmwinmemo FROM TmNoWin"));
+    }
+
+    [Fact]
     public void NextPeriodIsRefusedWhileTheDrawIsUnpaid()
     {
         Drawn(5);

@@ -85,5 +85,20 @@ public class PropertyEditTests
         var browser = site.NewBrowser();
         browser.SignIn("H0", "pw");
         Assert.Contains("history.back()", browser.Get(Page));
+        // the administrator made a helper after signing in sees neither save, and cannot save
+        var before = Snapshot();
+        var admin = site.SignedIn();
+        site.Sql("UPDATE v_ManageAdmin_login SET AdminHelper = 1 WHERE AdminId = 'admin'");
+        try
+        {
+            string page = admin.Get(Page);
+            Assert.DoesNotContain("id=\"ButDataWX\"", page);
+            admin.PostForm(Page, page, Fields(new[] { "01.", "02.", "03.", "04.", "05." }, 32, "ButDataWX"));
+        }
+        finally
+        {
+            site.Sql("UPDATE v_ManageAdmin_login SET AdminHelper = 0 WHERE AdminId = 'admin'");
+        }
+        Assert.Equal(before, Snapshot());
     }
 }

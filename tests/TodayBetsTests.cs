@@ -135,6 +135,16 @@ public class TodayBetsTests
     }
 
     [Fact]
+    public void EditingIsRefusedBelowTheAdministrator()
+    {
+        site.Sql("UPDATE v_ManageAdmin_login SET EditChip = '1' WHERE AdminId = 'S1'");
+        long id = (long)site.Scalar("SELECT sysid FROM tmWin WHERE TmTypeId = '54'");
+        string refused = SaveBet(site.SignedIn("S1"), "adminZ/MWebLh/admin/EditChip.aspx?ChipId=" + id, "55", "大小 小", "150", "1.9");
+        Assert.DoesNotContain("EChipOver()", refused);
+        Assert.Equal(new object[] { "54", 100.0 }, site.Sql("SELECT TmTypeId, tmje FROM tmWin WHERE sysid = @p0", id)[0]);
+    }
+
+    [Fact]
     public void EditingAnUnknownBetSaysSoAndHidesSave()
     {
         string page = site.SignedIn().Get("adminZ/MWebLh/admin/EditChip.aspx?ChipId=9999");
