@@ -206,12 +206,12 @@ public class adminZ_MWebLh_ztoday_chip : System.Web.UI.Page
 				}
 				if (Request.QueryString["tmnoValue"] != null && Request.QueryString["tmnoValue"] != "")
 				{
-					cssql = " and tmnoValue = '" + Request.QueryString["tmnoValue"].ToString().Replace("'", "''") + "' and (TmClassId = '01' or TmClassId = '41') ";
+					cssql = cssql + " and tmnoValue = '" + Request.QueryString["tmnoValue"].ToString().Replace("'", "''") + "' and (TmClassId = '01' or TmClassId = '41') ";
 				}
 
 				if (Request.QueryString["UserId"] != null && Request.QueryString["UserId"] != "")
 				{
-					cssql = " and UserId ='" + Request.QueryString["UserId"].ToString().Replace("'", "''") + "'";
+					cssql = cssql + " and UserId ='" + Request.QueryString["UserId"].ToString().Replace("'", "''") + "'";
 				}
 				if (Request.QueryString["Class_id"] != null && Request.QueryString["Class_id"] != "")
 				{
