@@ -203,7 +203,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
         myCommand_v_zhistory_ab.Fill(myDataSet_v_zhistory_ab, "V_TmWinManage");
 
         //计算总页数
-        Double ContNum = myDataSet_v_zhistory_ab.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+        Double ContNum = (myDataSet_v_zhistory_ab.Tables["V_TmWinManage"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
 
         //设置前台下拉列表框的内容

@@ -169,7 +169,7 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
         decimal mcount;
         int i;
         int tmpLNowPage;
-        mcount = myDataSet.Tables["TmNoKJ"].Rows.Count / (PageRow * PageCol) + 1;
+        mcount = (myDataSet.Tables["TmNoKJ"].Rows.Count - 1) / (PageRow * PageCol) + 1;
         if (!Page.IsPostBack)
         {
             DDPage.Items.Clear();

@@ -133,9 +133,9 @@ public partial class adminZ_MWebLh_ztoday_chip_list : System.Web.UI.Page
 
             DataSet ds = new DataSet();
             Da.Fill(ds, "tmWin");
-            // Integer division runs before the +1. For example, 25 rows at 10 per page gives 25/10
-            // = 2, plus 1, so 3 pages.
-            Decimal iPage = (Decimal)((ds.Tables["tmWin"].Rows.Count / (this.PageRow * this.PageCol)) + 1);
+            // Integer division runs before the +1. For example, 25 rows at 10 per page gives 24/10
+            // = 2, plus 1, so 3 pages; 20 rows give 2 pages and no rows 1.
+            Decimal iPage = (Decimal)(((ds.Tables["tmWin"].Rows.Count - 1) / (this.PageRow * this.PageCol)) + 1);
 
             // The page list is only rebuilt on the first request, so the selection made on
             // postback is kept.

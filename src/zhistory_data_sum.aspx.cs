@@ -207,10 +207,10 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             myCommand.Fill(myDataSet, "tmWin");
 
-            // Integer division then +1: e.g. 25 rows at PageRow 10 and PageCol 1 gives 25/10 = 2,
-            // plus 1 = 3 pages. An exact multiple such as 20 rows also gives 3, and an empty
+            // Integer division then +1: e.g. 25 rows at PageRow 10 and PageCol 1 gives 24/10 = 2,
+            // plus 1 = 3 pages. An exact multiple such as 20 rows gives 2, and an empty
             // result still gives 1.
-            double mPageSum = myDataSet.Tables["tmWin"].Rows.Count / (PageRow * PageCol) + 1; //全部有多少页
+            double mPageSum = (myDataSet.Tables["tmWin"].Rows.Count - 1) / (PageRow * PageCol) + 1; //全部有多少页
             if (this.Page.IsPostBack == false)
             {
                 DDPage.Items.Clear();

@@ -256,7 +256,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
 
             //计算出页面的最大数量：查询出来的总共的记录数/每页显示的记录数
             //如果有余数，还要加1
-            MaxPage = (vdataset.Tables["tmWin"].Rows.Count / (PageRow * PageCol)) + 1;
+            MaxPage = ((vdataset.Tables["tmWin"].Rows.Count - 1) / (PageRow * PageCol)) + 1;
 
             //因为只需要执行一次不需要在每次评时都执行，所以用到判断语句
             if (!Page.IsPostBack)

@@ -158,7 +158,7 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             vDataAdapter.Fill(myDataSet, "tmWin");
 
-            double CountPage = myDataSet.Tables["tmWin"].Rows.Count / (PageRow * PageCol) + 1;
+            double CountPage = (myDataSet.Tables["tmWin"].Rows.Count - 1) / (PageRow * PageCol) + 1;
             if (!Page.IsPostBack)
             {
                 DDPage.Items.Clear();

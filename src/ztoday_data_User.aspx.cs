@@ -98,7 +98,7 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
         OleDbDataAdapter MyDataAdapter = new OleDbDataAdapter(WReport, myConnection);
         DataSet MyDataSet = new DataSet();
         MyDataAdapter.Fill(MyDataSet, "V_TmWinManage");
-        double PageCount = MyDataSet.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+        double PageCount = (MyDataSet.Tables["V_TmWinManage"].Rows.Count - 1) / (PageRow * PageCol) + 1;
         if (!this.Page.IsPostBack)
         {
             DDPage.Items.Clear();
