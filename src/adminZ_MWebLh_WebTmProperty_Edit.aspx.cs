@@ -273,7 +273,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
         }
         catch (OleDbException Err)
         {
-            myTrans.Rollback(); myConnection.Close();
+            if (myTrans != null) myTrans.Rollback(); myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception Err)
@@ -369,7 +369,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
         }
         catch (OleDbException Err)
         {
-            myTrans.Rollback(); myConnection.Close();
+            if (myTrans != null) myTrans.Rollback(); myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception Err)
