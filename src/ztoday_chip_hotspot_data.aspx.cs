@@ -181,7 +181,7 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                 if (tmDataChipSupplementGet("tmclassid ='01' or tmclassid ='41'") == false) oXok = false;
 
                 // A single failed step is enough to suppress the whole output. Each loader
-                // swallows its own exceptions, so mMessagebox is still empty at this point.
+                // catches its own exceptions and leaves their message in mMessagebox.
                 if (oXok == true)
                 {
                     string tmGetstr = "";
@@ -309,10 +309,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -488,10 +490,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             oXok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             oXok = false;
         }
         return oXok;
@@ -570,10 +574,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -806,10 +812,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -853,10 +861,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -895,10 +905,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         }
         catch (OleDbException myOleDbException)
         {
+            mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
         catch (Exception myExternalException)
         {
+            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
