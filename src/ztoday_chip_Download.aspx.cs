@@ -26,7 +26,7 @@ public partial class adminZ_MWebLh_ztoday_chip_Download : System.Web.UI.Page
                     MySystemItemClass.SqlConn = Application["MySqlConn"].ToString();
                     if (!MySystemItemClass.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) { return; }
 
-                       if (Session["ChipList"].ToString() == "0")
+                       if (Session["ChipList"] == null || Session["ChipList"].ToString() == "0")
                         { Response.Write("<script>history.back()</script>"); return; }
     
                 }
