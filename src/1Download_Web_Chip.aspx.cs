@@ -41,11 +41,13 @@ public partial class adminZ_MWebLh_ztoday_chip_Download_Data : Page, IRequiresSe
         }
         catch (OleDbException Ex)
         {
+            if (myConnection != null) myConnection.Close();
             mMessagebox = "提示信息！" + Ex.Message.ToString().Replace("'", " ");
             Response.Write("Error-info" + vRowSplit + mMessagebox);
         }
         catch (Exception Ex)
         {
+            if (myConnection != null) myConnection.Close();
             mMessagebox = "提示信息！" + Ex.Message.ToString().Replace("'", " ");
             Response.Write("Error-info" + vRowSplit + mMessagebox);
         }

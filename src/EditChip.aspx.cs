@@ -32,8 +32,14 @@ public partial class adminZ_MWebLh_admin_EditChip : System.Web.UI.Page
         if (!this.Page.IsPostBack)
         {
             myConnection.Open();
-            ImageShow();                                                      //初始化分类列表框  
-            myConnection.Close();
+            try
+            {
+                ImageShow();                                                      //初始化分类列表框  
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
     }
     #region 加载分类列表
@@ -141,10 +147,12 @@ public partial class adminZ_MWebLh_admin_EditChip : System.Web.UI.Page
         }
         catch (OleDbException eOleDb)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + eOleDb.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception err)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

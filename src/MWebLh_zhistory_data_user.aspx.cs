@@ -62,11 +62,13 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
         }
         catch (System.Data.OleDb.OleDbException ee)
         {
+            myConnection.Close();
              //SQL数据库处理异常提示
             Response.Write("<script>alert('提示信息！ " + ee.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (System.Exception ex)
         {
+            myConnection.Close();
              
             //其他异常提示
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");

@@ -44,15 +44,27 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
         if (!this.Page.IsPostBack)
         {
             myConnection.Open();
-            ImageShow();
-            DataShow();
-            myConnection.Close();
+            try
+            {
+                ImageShow();
+                DataShow();
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
         else
         {
             myConnection.Open();
-            DataShow();
-            myConnection.Close();
+            try
+            {
+                DataShow();
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
     }
 
@@ -298,6 +310,7 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
             }
             catch (Exception Err)
             {
+                myConnection.Close();
                 Response.Write("<script>alert('错误信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             }
 
@@ -320,10 +333,12 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
         }
         catch (OleDbException OleDbErr)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + OleDbErr.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception Err)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

@@ -83,8 +83,14 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
         else { NowPage = int.Parse(Request.QueryString["Pageid"]); }
 
         myConnection.Open();
-        ImageShow(NowPage); //初始化分类列表框
-        myConnection.Close();
+        try
+        {
+            ImageShow(NowPage); //初始化分类列表框
+        }
+        finally
+        {
+            myConnection.Close();
+        }
     }
     #region 删除本期用表
     protected void UseDel_Command(Object sender, CommandEventArgs e)
@@ -109,6 +115,7 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
             if (mcount != 0)
             {
 
+                myConnection.Close();
                 Response.Write("<script>alert('本期已有投注金额！请先打开[设置]->[历史数据]->[数据管理]->删除当期投注!')</script>");
                 return;
             }
@@ -119,6 +126,7 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
             if (mcount != 0)
             {
 
+                myConnection.Close();
                 Response.Write("<script>alert('本期已有投注金额！请先打开[设置]->[历史数据]->[数据管理]->删除当期投注!')</script>");
                 return;
             }

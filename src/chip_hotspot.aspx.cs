@@ -192,10 +192,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
         }
         catch (OleDbException SQLexc)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + SQLexc.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception exc)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + exc.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
 
@@ -215,10 +217,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
         }
         catch (OleDbException SQLexc)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + SQLexc.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception exc)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + exc.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }    

@@ -64,12 +64,14 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
         }
         catch (System.Data.OleDb.OleDbException error)
         {
+            myConnection.Close();
             // Quotes and CRLF are replaced so the message cannot end the JavaScript string literal
             // early.
             Response.Write("<script>alert('提示信息！ " + (error.Message.ToString()).Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception error)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + (error.Message.ToString()).Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

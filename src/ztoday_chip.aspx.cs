@@ -74,10 +74,12 @@ public class adminZ_MWebLh_ztoday_chip : System.Web.UI.Page
 			}
 			catch (System.Data.OleDb.OleDbException err)
 			{
+				myConnection.Close();
 				Response.Write("<script>alert('提示信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
 			}
 			catch (System.Exception err)
 			{
+				myConnection.Close();
 				Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
 			}
 		}

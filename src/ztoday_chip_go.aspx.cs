@@ -75,6 +75,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
                         Session["PercentNum"] = drSelect["PercentNum"].ToString();
                         Session["ChipGo"] = drSelect["ChipGo"].ToString();
                     }
+                    drSelect.Close();
 
                     int vPercentNum = 0;
                      vPercentNum=Int32.Parse(Session["PercentNum"].ToString ());
@@ -111,10 +112,12 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
         }
         catch (OleDbException eq)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + eq.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception eq)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + eq.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
@@ -600,10 +603,12 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
         }
         catch (OleDbException eq)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + eq.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception eq)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + eq.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

@@ -46,9 +46,9 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
             }
          }
         catch (OleDbException d)
-        { Response.Write("<script>alert('提示信息！ " + d.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>"); }
+        { myConnection.Close(); Response.Write("<script>alert('提示信息！ " + d.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>"); }
         catch (Exception d)
-        { Response.Write("<script>alert('错误信息！ " + d.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>"); }
+        { myConnection.Close(); Response.Write("<script>alert('错误信息！ " + d.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>"); }
     }
     private void ImageShow(int LNowPage)
     {

@@ -38,10 +38,12 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
         }
         catch (System.Data.OleDb.OleDbException E2)
         {
+            myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + E2.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (System.Exception E)
         {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + E.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
 
