@@ -184,148 +184,148 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
             for (i = 0; i < mcount; i++) { tmpLNowPage = i + 1; DDPage.Items.Add(tmpLNowPage.ToString()); }
             if (LNowPage > mcount) { DDPage.Value = mcount.ToString(); } else { DDPage.Value = LNowPage.ToString(); }
         }
-        HtmlTableRow som;
-        HtmlTableCell toys;
+        HtmlTableRow myRow;
+        HtmlTableCell myCell;
         if (mAdminLevelSys == 1)
         {
             TableA.Rows[0].Cells[2].Attributes.Add("colSpan", "14");
-            toys = new HtmlTableCell();
-            toys.Attributes.Add("align", "center");
-            toys.Attributes.Add("class", "m_mem_ed");
-            toys.InnerText = "操作";
-            TableA.Rows[1].Cells.Add(toys);
+            myCell = new HtmlTableCell();
+            myCell.Attributes.Add("align", "center");
+            myCell.Attributes.Add("class", "m_mem_ed");
+            myCell.InnerText = "操作";
+            TableA.Rows[1].Cells.Add(myCell);
         }
         LinkButton DLUserDel;
 
         for (int C = 0; C < PageRow; C++)
         {
-            som = new HtmlTableRow();
+            myRow = new HtmlTableRow();
             for (int n = 0; n < PageCol; n++)
             {
                 int dRow = (PageRow * PageCol * (NowPage - 1)) + (C * PageCol) + n;
                 if (dRow < myDataSet.Tables["TmNoKJ"].Rows.Count & dRow > -1)
                 {
                     DataRow dr = myDataSet.Tables["TmNoKJ"].Rows[dRow];
-                    toys = new HtmlTableCell();
-                    toys.Attributes.Add("class", "m_mem_ed");
-                    toys.Attributes.Add("align", "center");
-                    toys.InnerHtml = dr["TmWinName"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Attributes.Add("class", "m_mem_ed");
-                    toys.Attributes.Add("align", "center");
-                    toys.InnerHtml = DateTime.Parse(dr["Tmdate"].ToString()).ToString("yy-MM-dd");
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZma"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZma"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZmb"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZmb"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZmc"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZmc"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "45";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZmd"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZmd"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZme"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZme"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZmf"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZmf"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.Attributes.Add("background", imagesball[int.Parse(dr["TmZm"].ToString()) - 1]);
-                    toys.Attributes.Add("align", "center");
-                    toys.Attributes.Add("class", "ball_td");
-                    toys.InnerHtml = dr["TmZm"].ToString();
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "40";
-                    toys.InnerHtml = "<P align=\"center\"><FONT color=\"#000000\">" + dr["TmZmSum"].ToString() + "</FONT></P>";
-                    som.Controls.Add(toys);
+                    myCell = new HtmlTableCell();
+                    myCell.Attributes.Add("class", "m_mem_ed");
+                    myCell.Attributes.Add("align", "center");
+                    myCell.InnerHtml = dr["TmWinName"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Attributes.Add("class", "m_mem_ed");
+                    myCell.Attributes.Add("align", "center");
+                    myCell.InnerHtml = DateTime.Parse(dr["Tmdate"].ToString()).ToString("yy-MM-dd");
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZma"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZma"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZmb"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZmb"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZmc"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZmc"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "45";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZmd"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZmd"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZme"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZme"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZmf"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZmf"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.Attributes.Add("background", imagesball[int.Parse(dr["TmZm"].ToString()) - 1]);
+                    myCell.Attributes.Add("align", "center");
+                    myCell.Attributes.Add("class", "ball_td");
+                    myCell.InnerHtml = dr["TmZm"].ToString();
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "40";
+                    myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#000000\">" + dr["TmZmSum"].ToString() + "</FONT></P>";
+                    myRow.Controls.Add(myCell);
 
-                    toys = new HtmlTableCell();
-                    toys.Width = "30";
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "30";
                     switch (dr["TmZmxa"].ToString())
                     {
-                        case "dr": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
-                        case "sa": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
-                        case "he": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
-                        default: toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
+                        case "dr": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
+                        case "sa": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
+                        case "he": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
+                        default: myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
                     }
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "30";
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "30";
                     switch (dr["TmZmDa"].ToString())
                     {
-                        case "xa": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">小</FONT></P>"; break;
-                        case "da": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">大</FONT></P>"; break;
-                        case "he": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
-                        default: toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
+                        case "xa": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">小</FONT></P>"; break;
+                        case "da": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">大</FONT></P>"; break;
+                        case "he": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
+                        default: myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
                     }
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "30";
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "30";
                     switch (dr["TmZmHeda"].ToString())
                     {
-                        case "dr": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
-                        case "sa": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
-                        case "he": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
-                        default: toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
+                        case "dr": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
+                        case "sa": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
+                        case "he": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
+                        default: myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
                     }
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "30";
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "30";
                     switch (dr["TmZmSumxa"].ToString())
                     {
-                        case "dr": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
-                        case "sa": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
-                        case "he": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
-                        default: toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
+                        case "dr": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">单</FONT></P>"; break;
+                        case "sa": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">双</FONT></P>"; break;
+                        case "he": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
+                        default: myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
                     }
-                    som.Controls.Add(toys);
-                    toys = new HtmlTableCell();
-                    toys.Width = "30";
+                    myRow.Controls.Add(myCell);
+                    myCell = new HtmlTableCell();
+                    myCell.Width = "30";
                     switch (dr["TmZmSumda"].ToString())
                     {
-                        case "xa": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">小</FONT></P>"; break;
-                        case "da": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">大</FONT></P>"; break;
-                        case "he": toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
-                        default: toys.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
+                        case "xa": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#009024\">小</FONT></P>"; break;
+                        case "da": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">大</FONT></P>"; break;
+                        case "he": myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\">和</FONT></P>"; break;
+                        default: myCell.InnerHtml = "<P align=\"center\"><FONT color=\"#2400fc\"></FONT></P>"; break;
                     }
-                    som.Controls.Add(toys);
+                    myRow.Controls.Add(myCell);
                     if (mAdminLevelSys == 1)
                     {
-                        toys = new HtmlTableCell();
-                        toys.Width = "30";
-                        toys.Attributes.Add("align", "center");
-                        toys.Attributes.Add("class", "ball_td");
+                        myCell = new HtmlTableCell();
+                        myCell.Width = "30";
+                        myCell.Attributes.Add("align", "center");
+                        myCell.Attributes.Add("class", "ball_td");
                         DLUserDel = new LinkButton();
                         DLUserDel.ID = "UserDel" + dr["UserId"].ToString();
                         DLUserDel.Text = "删除";
@@ -333,12 +333,12 @@ public partial class adminZ_MWebLh_WebWinResult : System.Web.UI.Page
                         DLUserDel.CommandName = dr["UserId"].ToString();
                         DLUserDel.CommandArgument = dr["TmNo"].ToString();
                         DLUserDel.OnClientClick = "javascript:return User_Delete();";
-                        toys.Controls.Add(DLUserDel);
-                        som.Controls.Add(toys);
+                        myCell.Controls.Add(DLUserDel);
+                        myRow.Controls.Add(myCell);
                     }
                 }
-                som.Attributes.Add("class", "m_bc_ed");
-                if (som.Controls.Count > 0) { TableA.Rows.Add(som); }
+                myRow.Attributes.Add("class", "m_bc_ed");
+                if (myRow.Controls.Count > 0) { TableA.Rows.Add(myRow); }
             }
         }
         ContSumPage.Text = mcount.ToString();
