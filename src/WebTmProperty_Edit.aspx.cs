@@ -65,7 +65,7 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
             if (!this.Page.IsPostBack)
             {
                 MyA = "";
-                MyPowerCode = ""; MyPowerCode = Session["CoNo"].ToString();
+                MyPowerCode = Session["CoNo"].ToString();
                 SystemItemClass myitemclass = new SystemItemClass();
                 { short shorttemp = myitemclass.LoginCodeCheck(this.Page, MyPowerCode, "tm", ref MyMainMenuId, ref MyA, myConnection); if (shorttemp != 1 && shorttemp != 2) { ButData.Visible = false; ButData.Enabled = false; ButDataWX.Visible = false; ButDataWX.Enabled = false; } else { TmPropertyshow("tmproperty"); TmPropertyshow("wx"); } }
             }
@@ -111,7 +111,6 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
 
     protected void ButData_Click(object sender, System.EventArgs e)                       //基本资料内容修改
     {
-        string sql;
         try
         {
             if (Application["SystemDemoMode"].ToString() == "1") { Response.Write("<script>alert('系统为演示！\\r用户基本信息不充许修改！')</script>"); return; }
@@ -197,8 +196,8 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
             myTrans = myConnection.BeginTransaction(IsolationLevel.ReadUncommitted);
             OleDbCommand myOleDbCommand = null;
             // Per number, index 0 to 48 holds the five values of the sign that number was given.
-            string crab = ""; //判断前后个数，文字，家禽野生，天、地
-            string[,] mstunble = new string[5, 49]; string vqx = ""; string vhx = ""; string vjq = ""; string vys = ""; string vtd_t = ""; string vtd_d = "";
+            string vSql = ""; //判断前后个数，文字，家禽野生，天、地
+            string[,] vNumberProperty = new string[5, 49]; string vqx = ""; string vhx = ""; string vjq = ""; string vys = ""; string vtd_t = ""; string vtd_d = "";
             for (int ii = 0; ii < 12; ii++) //更新combo选项
             {
 
@@ -206,35 +205,35 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
                 // The text is a dot-separated list such as "01.13.25.37.49.". The trailing dot
                 // yields an empty piece, which is skipped below. The whole text is stored
                 // unchanged as TmNo.
-                string[] mystringvalue = textboxtemp.Text.Split(char.Parse(".")); { crab = "update  tmCombo  set TmNo = ?   where TmCaption = 'tmproperty' and Tmid = " + (ii + 1).ToString() + ""; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@TmNo", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; }
+                string[] vNumbers = textboxtemp.Text.Split('.'); { vSql = "update  tmCombo  set TmNo = ?   where TmCaption = 'tmproperty' and Tmid = " + (ii + 1).ToString() + ""; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@TmNo", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; }
                 // The combo row must match exactly one record. Otherwise every change made so far
                 // in this save is rolled back and the handler stops.
                 if (myOleDbCommand.ExecuteNonQuery() == 1) //更新combo选项成功，看是否有属相成功
                 {
-                    foreach (string nester in mystringvalue)
+                    foreach (string vNo in vNumbers)
                     {
-                        if (nester != "")
+                        if (vNo != "")
                         {
                             // Number n is stored at index n-1, so only 1 to 49 fit. A non-numeric
                             // piece makes int.Parse throw FormatException, and a number outside 1
                             // to 49 throws IndexOutOfRangeException; both roll the save back in the general catch.
                             // If a number appears under two signs, the later sign overwrites it
                             // here and in its tmproperty row.
-                            mstunble[0, int.Parse(nester) - 1] = mtmproperty[0, ii];
-                            mstunble[1, int.Parse(nester) - 1] = mtmproperty[1, ii];
-                            mstunble[2, int.Parse(nester) - 1] = mtmproperty[2, ii];
-                            mstunble[3, int.Parse(nester) - 1] = mtmproperty[3, ii];
-                            mstunble[4, int.Parse(nester) - 1] = mtmproperty[4, ii];
+                            vNumberProperty[0, int.Parse(vNo) - 1] = mtmproperty[0, ii];
+                            vNumberProperty[1, int.Parse(vNo) - 1] = mtmproperty[1, ii];
+                            vNumberProperty[2, int.Parse(vNo) - 1] = mtmproperty[2, ii];
+                            vNumberProperty[3, int.Parse(vNo) - 1] = mtmproperty[3, ii];
+                            vNumberProperty[4, int.Parse(vNo) - 1] = mtmproperty[4, ii];
 
-                            crab = "update  tmproperty   set tmproperty = '" + mtmproperty[4, ii] + "' , tmpropertyCaption = '" + mtmproperty[0, ii] + "' , tmpropertyType = '" + mtmproperty[2, ii] + "' , TmTianDi = '" + mtmproperty[3, ii] + "' , TmQianHou = '" + mtmproperty[1, ii] + "' , tmpropertyid = '" + (ii + 1).ToString()
-                                + "'  where cono = '123' and Tmid = '" + int.Parse(nester).ToString("00") + "'";
-                            myOleDbCommand = new OleDbCommand(crab, myConnection);
+                            vSql = "update  tmproperty   set tmproperty = '" + mtmproperty[4, ii] + "' , tmpropertyCaption = '" + mtmproperty[0, ii] + "' , tmpropertyType = '" + mtmproperty[2, ii] + "' , TmTianDi = '" + mtmproperty[3, ii] + "' , TmQianHou = '" + mtmproperty[1, ii] + "' , tmpropertyid = '" + (ii + 1).ToString()
+                                + "'  where cono = '123' and Tmid = '" + int.Parse(vNo).ToString("00") + "'";
+                            myOleDbCommand = new OleDbCommand(vSql, myConnection);
                             myOleDbCommand.Transaction = myTrans;
                             myOleDbCommand.ExecuteNonQuery();
                         }
                     }
-                    { sql = "update  tmTypeSys  set tmTypeValue = ?   where cono = '123' and (tmTypeCaption = 'yx" + (ii + 1).ToString() + "' or tmTypeCaption = 'sx12" + (ii + 1).ToString() + "') "; crab = sql; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
-                    { sql = "update  tmType  set tmTypeValue = ?   where (tmTypeCaption = 'yx" + (ii + 1).ToString() + "' or tmTypeCaption = 'sx12" + (ii + 1).ToString() + "') "; crab = sql; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; if (myOleDbCommand.ExecuteNonQuery() == 1) { } }
+                    { vSql = "update  tmTypeSys  set tmTypeValue = ?   where cono = '123' and (tmTypeCaption = 'yx" + (ii + 1).ToString() + "' or tmTypeCaption = 'sx12" + (ii + 1).ToString() + "') "; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
+                    { vSql = "update  tmType  set tmTypeValue = ?   where (tmTypeCaption = 'yx" + (ii + 1).ToString() + "' or tmTypeCaption = 'sx12" + (ii + 1).ToString() + "') "; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
                 }//更新combo选项成功，看是否有属相成功
                 else { myTrans.Rollback(); myConnection.Close(); Response.Write("<script>alert('错误！')</script>"); return; }
 
@@ -248,22 +247,22 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
             // vqx, vjq and vtd_t. If 06 is unassigned, it adds "06." to vhx, vys and vtd_d.
             for (int num = 0; num < 49; num++)
             {
-                if (mstunble[1, num] == "qx") { vqx = vqx + (num + 1).ToString("00") + "."; }
-                else { vhx = vhx + (num + 1).ToString("00") + "."; } if (mstunble[2, num] == "jq") { vjq = vjq + (num + 1).ToString("00") + "."; }
-                else { vys = vys + (num + 1).ToString("00") + "."; } if (mstunble[3, num] == "td_t") { vtd_t = vtd_t + (num + 1).ToString("00") + "."; }
+                if (vNumberProperty[1, num] == "qx") { vqx = vqx + (num + 1).ToString("00") + "."; }
+                else { vhx = vhx + (num + 1).ToString("00") + "."; } if (vNumberProperty[2, num] == "jq") { vjq = vjq + (num + 1).ToString("00") + "."; }
+                else { vys = vys + (num + 1).ToString("00") + "."; } if (vNumberProperty[3, num] == "td_t") { vtd_t = vtd_t + (num + 1).ToString("00") + "."; }
                 else { vtd_d = vtd_d + (num + 1).ToString("00") + "."; }
             }
             // The grouping rows use fixed Tmid values: 13/14 hold jq/ys, 15/16 hold qx/hx, and
             // 37/38 hold td_t/td_d. Each string ends with a dot, in the same format as the
             // textboxes.
-            crab = "update  tmCombo  set TmNo ='" + vjq + "'   where TmCaption = 'tmpropertytype' and Tmid =  13"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
-            crab = "update  tmCombo  set TmNo ='" + vys + "'   where TmCaption = 'tmpropertytype' and Tmid =  14"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo  set TmNo ='" + vjq + "'   where TmCaption = 'tmpropertytype' and Tmid =  13"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo  set TmNo ='" + vys + "'   where TmCaption = 'tmpropertytype' and Tmid =  14"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
 
-            crab = "update  tmCombo  set TmNo ='" + vqx + "'   where TmCaption = 'TmQianHou' and Tmid =  15"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
-            crab = "update  tmCombo  set TmNo ='" + vhx + "'   where TmCaption = 'TmQianHou' and Tmid =  16"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo  set TmNo ='" + vqx + "'   where TmCaption = 'TmQianHou' and Tmid =  15"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo  set TmNo ='" + vhx + "'   where TmCaption = 'TmQianHou' and Tmid =  16"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
 
-            crab = "update  tmCombo   set TmNo ='" + vtd_t + "'   where TmCaption = 'tmproperty_td' and Tmid =  37"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
-            crab = "update  tmCombo   set TmNo ='" + vtd_d + "'   where TmCaption = 'tmproperty_td' and Tmid =  38"; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo   set TmNo ='" + vtd_t + "'   where TmCaption = 'tmproperty_td' and Tmid =  37"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
+            vSql = "update  tmCombo   set TmNo ='" + vtd_d + "'   where TmCaption = 'tmproperty_td' and Tmid =  38"; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery();
 
             // Commit happens only after all twelve signs and the six grouping rows have been
             // written, so a partial save is never committed.
@@ -294,7 +293,6 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
     /// </summary>
     protected void ButDataWX_Click(object sender, System.EventArgs e)                     //基本资料内容修改
     {
-        string sql;
         try
         {
             if (Application["SystemDemoMode"].ToString() == "1") { Response.Write("<script>alert('系统为演示！\\r用户基本信息不充许修改！')</script>"); return; }
@@ -326,36 +324,36 @@ public class adminZ_MWebLh_WebTmProperty_Edit : System.Web.UI.Page
             myConnection.Open();
             myTrans = myConnection.BeginTransaction(IsolationLevel.ReadUncommitted);
             OleDbCommand myOleDbCommand = null;
-            string crab = "";
-            string[,] mstunble = new string[3, 49]; 
+            string vSql = "";
+            string[,] vNumberProperty = new string[3, 49]; 
             for (int ii = 0; ii < 5; ii++) //更新combo选项
             {
 
                 TextBox textboxtemp = (TextBox)this.FindControl("TDsx" + (ii + 32).ToString());
-                string[] mystringvalue = textboxtemp.Text.Split(char.Parse(".")); { crab = "update  tmCombo  set TmNo = ?   where TmCaption = 'WX' and Tmid = " + (ii + 32).ToString() + ""; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@TmNo", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; }
+                string[] vNumbers = textboxtemp.Text.Split('.'); { vSql = "update  tmCombo  set TmNo = ?   where TmCaption = 'WX' and Tmid = " + (ii + 32).ToString() + ""; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@TmNo", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; }
                 // As with the signs, the combo row must match exactly one record, or the whole
                 // element save is rolled back.
                 if (myOleDbCommand.ExecuteNonQuery() == 1) //更新combo选项成功，看是否有属相成功
                 {
-                    foreach (string nester in mystringvalue)
+                    foreach (string vNo in vNumbers)
                     {
-                        if (nester != "")
+                        if (vNo != "")
                         {
                             // The same rules apply as for the signs: numbers must be 1 to 49, and
                             // a later element overwrites an earlier one for the same number.
-                            mstunble[0, int.Parse(nester) - 1] = mtmproperty[0, ii];
-                            mstunble[1, int.Parse(nester) - 1] = mtmproperty[1, ii];
-                            mstunble[2, int.Parse(nester) - 1] = mtmproperty[2, ii];
+                            vNumberProperty[0, int.Parse(vNo) - 1] = mtmproperty[0, ii];
+                            vNumberProperty[1, int.Parse(vNo) - 1] = mtmproperty[1, ii];
+                            vNumberProperty[2, int.Parse(vNo) - 1] = mtmproperty[2, ii];
 
 
-                            crab = "update  tmproperty  set WX = '" + mtmproperty[2, ii] + "'   where cono = '123' and Tmid = '" + int.Parse(nester).ToString("00") + "'";
-                            myOleDbCommand = new OleDbCommand(crab, myConnection);
+                            vSql = "update  tmproperty  set WX = '" + mtmproperty[2, ii] + "'   where cono = '123' and Tmid = '" + int.Parse(vNo).ToString("00") + "'";
+                            myOleDbCommand = new OleDbCommand(vSql, myConnection);
                             myOleDbCommand.Transaction = myTrans;
                             myOleDbCommand.ExecuteNonQuery();
                         }
                     }
-                    { sql = "update  tmTypeSys  set tmTypeValue = ?   where cono = '123' and (tmClassId = '36' and tmTypeCaption = 'wx" + (ii + 1).ToString() + "') "; crab = sql; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
-                    { sql = "update  tmType  set tmTypeValue = ?   where (tmClassId = '36' and tmTypeCaption = 'wx" + (ii + 1).ToString() + "') "; crab = sql; myOleDbCommand = new OleDbCommand(crab, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; if (myOleDbCommand.ExecuteNonQuery() == 1) { } }
+                    { vSql = "update  tmTypeSys  set tmTypeValue = ?   where cono = '123' and (tmClassId = '36' and tmTypeCaption = 'wx" + (ii + 1).ToString() + "') "; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
+                    { vSql = "update  tmType  set tmTypeValue = ?   where (tmClassId = '36' and tmTypeCaption = 'wx" + (ii + 1).ToString() + "') "; myOleDbCommand = new OleDbCommand(vSql, myConnection); myOleDbCommand.Parameters.AddWithValue("@tmTypeValue", textboxtemp.Text); myOleDbCommand.Transaction = myTrans; myOleDbCommand.ExecuteNonQuery(); }
                 }//更新combo选项成功，看是否有属相成功
                 else { myTrans.Rollback(); myConnection.Close(); Response.Write("<script>alert('错误！')</script>"); return; }
 
