@@ -88,13 +88,13 @@ public partial class adminZ_MWebLh_WebStartWin : System.Web.UI.Page
 
             }
             this.TextBox1.Text = myReader["TmZma"].ToString();
-            this.TextBox2.Text = myReader["TmZmb"].ToString(); ;
-            this.TextBox3.Text = myReader["TmZmc"].ToString(); ;
-            this.TextBox4.Text = myReader["TmZmd"].ToString(); ;
-            this.TextBox5.Text = myReader["TmZme"].ToString(); ;
-            this.TextBox6.Text = myReader["TmZmf"].ToString(); ;
-            this.TextBox7.Text = myReader["TmZm"].ToString(); ;
-            this.TmSum.Text = myReader["TmZmSum"].ToString(); ;
+            this.TextBox2.Text = myReader["TmZmb"].ToString();
+            this.TextBox3.Text = myReader["TmZmc"].ToString();
+            this.TextBox4.Text = myReader["TmZmd"].ToString();
+            this.TextBox5.Text = myReader["TmZme"].ToString();
+            this.TextBox6.Text = myReader["TmZmf"].ToString();
+            this.TextBox7.Text = myReader["TmZm"].ToString();
+            this.TmSum.Text = myReader["TmZmSum"].ToString();
             // Stored codes are mapped to display characters. An unrecognised code leaves the box
             // unchanged.
             switch (myReader["TmZmDa"].ToString())
@@ -175,7 +175,6 @@ public partial class adminZ_MWebLh_WebStartWin : System.Web.UI.Page
         {
             string co_no = Session["CoNo"].ToString();
             string TmWinNo = Session["tmwinno"].ToString();
-            DateTime sTimeStarTmp = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
 
             this.myConnection.Open();
             if (Application["SystemDemoMode"].ToString() == "1")
@@ -191,8 +190,6 @@ public partial class adminZ_MWebLh_WebStartWin : System.Web.UI.Page
             // A false return reports failure without an exception, and the user is asked to retry.
             if (MyWin.WinMoney_Compute())
             {
-                long ts2 = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).Ticks;
-                long ts3 = sTimeStarTmp.Ticks;
                 Response.Write("<script>alert('提示信息！\\r\\n计算/派奖完成! 请在下注历史中核对！ ')</script>");
             }
             else
