@@ -87,9 +87,7 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             if (this.Page.IsPostBack == false)
             {
                 
-                // tmData is read here but does not affect the result.
-                string tmDdata = Request.QueryString["tmData"];
-                bool oXok = true;
+                bool vAllOk = true;
 
                 string tmClassId = "all";
                 if (Request.QueryString["tmclassid"] != null)
@@ -99,12 +97,12 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                 // property and other classes.
                 if (tmClassId == "all")
                 {
-                    if (tmDataGet("tmclassid ='01' or tmclassid ='41'") == false) oXok = false;
-                    if (tmPropertyGet("Ta.tmclassid ='15' or Ta.tmclassid ='36'") == false) oXok = false;
-                    if (tm6XGet() == false) oXok = false;
+                    if (tmDataGet("tmclassid ='01' or tmclassid ='41'") == false) vAllOk = false;
+                    if (tmPropertyGet("Ta.tmclassid ='15' or Ta.tmclassid ='36'") == false) vAllOk = false;
+                    if (tm6XGet() == false) vAllOk = false;
 
                     tmClassId = "tmclassid ='02' or tmclassid ='03' or tmclassid ='04' or tmclassid ='21'  or tmclassid ='14' or tmclassid ='22' or tmclassid ='23'";
-                    if (tmOtherGet(tmClassId) == false) oXok = false;
+                    if (tmOtherGet(tmClassId) == false) vAllOk = false;
                 }
                 else
                 {
@@ -115,19 +113,19 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                     {
                         tmClassId = tmClassId.Replace("01.", "");
                         tmClassId = tmClassId.Replace("41.", "");
-                        if (tmDataGet("tmclassid ='01' or tmclassid ='41'") == false) oXok = false;
+                        if (tmDataGet("tmclassid ='01' or tmclassid ='41'") == false) vAllOk = false;
                     }
                     else
                     {
                         if (tmClassId.IndexOf("01") != -1)
                         {
                             tmClassId = tmClassId.Replace("01.", "");
-                            if (tmDataGet("tmclassid ='01'") == false) oXok = false;
+                            if (tmDataGet("tmclassid ='01'") == false) vAllOk = false;
                         }
                         if (tmClassId.IndexOf("41") != -1)
                         {
                             tmClassId = tmClassId.Replace("41.", "");
-                            if (tmDataGet("tmclassid ='41'") == false) oXok = false;
+                            if (tmDataGet("tmclassid ='41'") == false) vAllOk = false;
                         }
                     }
                     // IndexOf matches anywhere in the string, so a code such as "20" is also found
@@ -135,17 +133,17 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                     if (tmClassId.IndexOf("20") != -1)
                     {
                         tmClassId = tmClassId.Replace("20.", "");
-                        if (tm6XGet() == false) oXok = false;
+                        if (tm6XGet() == false) vAllOk = false;
                     }
                     if (tmClassId.IndexOf("15") != -1)
                     {
                         tmClassId = tmClassId.Replace("15.", "");
-                        if (tmPropertyGet("Ta.tmclassid ='15'") == false) oXok = false;
+                        if (tmPropertyGet("Ta.tmclassid ='15'") == false) vAllOk = false;
                     }
                     if (tmClassId.IndexOf("36") != -1)
                     {
                         tmClassId = tmClassId.Replace("36.", "");
-                        if (tmPropertyGet("Ta.tmclassid ='36'") == false) oXok = false;
+                        if (tmPropertyGet("Ta.tmclassid ='36'") == false) vAllOk = false;
                     }
 
                     // The codes still left are bound as OLE DB "?" parameters, in the same order
@@ -160,7 +158,6 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                         // above, so they are skipped.
                         if (v != "")
                         {
-                            System.Console.WriteLine(v);
                             tmClassId = tmClassId + " tmclassid = ? or";
                             vClassIdValues.Add(v);
                         }
@@ -171,24 +168,23 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                         // tmclassid = ? or tmclassid = ? or" becomes " tmclassid = ? or tmclassid
                         // = ?".
                         tmClassId = tmClassId.Substring(0, tmClassId.Length - 3);
-                        if (tmOtherGet(tmClassId, vClassIdValues.ToArray()) == false) oXok = false;
+                        if (tmOtherGet(tmClassId, vClassIdValues.ToArray()) == false) vAllOk = false;
                     }
 
                 }
 
                 // Supplementary stakes for classes 01 and 41 are added whatever tmclassid asks
                 // for.
-                if (tmDataChipSupplementGet("tmclassid ='01' or tmclassid ='41'") == false) oXok = false;
+                if (tmDataChipSupplementGet("tmclassid ='01' or tmclassid ='41'") == false) vAllOk = false;
 
                 // A single failed step is enough to suppress the whole output. Each loader
                 // catches its own exceptions and leaves their message in mMessagebox.
-                if (oXok == true)
+                if (vAllOk == true)
                 {
                     string tmGetstr = "";
                     tmGetstr = GettmStr();
                     // Returns an empty string only if the output builder gives back nothing; it
-                    // always adds 49 entries and a totals part, so this branch does not fire in
-                    // the shown code.
+                    // always adds 49 entries and a totals part, so this branch never fires.
                     if (tmGetstr == "")
                     {
                         mMessagebox = "提示信息！无特码下注金额！";
@@ -251,9 +247,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             pd.Fill(myDataSet, "tmWin");
 
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
 
@@ -264,42 +259,42 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                 if (tmXtmNo.IndexOf("49.") != -1) tm49 = true;
 
                 char[] charSeparators2 = new char[] { '.' };
-                string[] xTmtmNo = tmXtmNo.Split(charSeparators2);
-                int cPlcs = 0;
-                decimal xPlTm49 = 0, xil, xill;
+                string[] vNumbers = tmXtmNo.Split(charSeparators2);
+                int vNumberCount = 0;
+                decimal vJe49 = 0, vShareJe, vShareFsJe;
 
 
-                xil = 0;
-                xill = 0;
-                xPlTm49 = 0;
+                vShareJe = 0;
+                vShareFsJe = 0;
+                vJe49 = 0;
 
                 // TmTypeValue ends with a dot, so Split yields one empty trailing piece; e.g.
                 // "01.13.25." gives 4 pieces and 3 numbers.
-                cPlcs = xTmtmNo.GetLength(0) - 1;
+                vNumberCount = vNumbers.GetLength(0) - 1;
 
                 // If 49 is among the numbers, 1/40 of the stake goes to 49 first, and the rest is
                 // split over all listed numbers, 49 included.
                 if (tm49 == true)
                 {
-                    xPlTm49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
-                    mTmDataJe[49] = mTmDataJe[49] + xPlTm49;
+                    vJe49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
+                    mTmDataJe[49] = mTmDataJe[49] + vJe49;
 
-                    xil = (decimal.Parse(myDataRow["tmje"].ToString()) - xPlTm49) / cPlcs;
+                    vShareJe = (decimal.Parse(myDataRow["tmje"].ToString()) - vJe49) / vNumberCount;
 
                 }
                 else
-                    xil = decimal.Parse(myDataRow["tmje"].ToString()) / cPlcs;
+                    vShareJe = decimal.Parse(myDataRow["tmje"].ToString()) / vNumberCount;
 
-                xill = decimal.Parse(myDataRow["TmFsJe"].ToString()) / cPlcs;
+                vShareFsJe = decimal.Parse(myDataRow["TmFsJe"].ToString()) / vNumberCount;
 
                 // A number outside 0 to 49, or a piece that is not a number, throws here, and the
                 // method returns false.
-                foreach (string tmStr in xTmtmNo)
+                foreach (string tmStr in vNumbers)
                 {
                     if (tmStr.Trim() != "")
                     {
-                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + xil;
-                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + xill;
+                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + vShareJe;
+                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + vShareFsJe;
                     }
                 }
 
@@ -312,9 +307,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -385,7 +380,7 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
         string[,] tm6X = new string[2, 12];
         string[] tm6Xdata = new string[12];
         string cmdstr;
-        bool oXok = false;
+        bool vAllOk = false;
 
         try
         {
@@ -413,9 +408,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             pd.Fill(myDataSet, "tmWin");
 
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
                 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
                 string tmNo = "";
@@ -455,50 +449,50 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                 bool tm49 = true;
 
                 char[] charSeparators2 = new char[] { '.' };
-                string[] xTmtmNo = tmNo.Split(charSeparators2);
-                int cPlcs = 0;
-                decimal xPlTm49 = 0, xil;
+                string[] vNumbers = tmNo.Split(charSeparators2);
+                int vNumberCount = 0;
+                decimal vJe49 = 0, vShareJe;
 
 
-                xil = 0;
-                xPlTm49 = 0;
+                vShareJe = 0;
+                vJe49 = 0;
 
                 // This counts pieces, not numbers. If the expanded string does not end with a dot,
                 // the last number is left out of the divisor but still gets a share.
-                cPlcs = xTmtmNo.GetLength(0) - 1;
+                vNumberCount = vNumbers.GetLength(0) - 1;
 
                 if (tm49 == true)
                 {
-                    xPlTm49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
-                    mTmDataJe[49] = mTmDataJe[49] + xPlTm49;
+                    vJe49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
+                    mTmDataJe[49] = mTmDataJe[49] + vJe49;
 
-                    xil = (decimal.Parse(myDataRow["tmje"].ToString()) - xPlTm49) / cPlcs;
+                    vShareJe = (decimal.Parse(myDataRow["tmje"].ToString()) - vJe49) / vNumberCount;
 
                 }
                 else
-                    xil = decimal.Parse(myDataRow["tmje"].ToString()) / cPlcs;
+                    vShareJe = decimal.Parse(myDataRow["tmje"].ToString()) / vNumberCount;
 
-                foreach (string tmStr in xTmtmNo)
+                foreach (string tmStr in vNumbers)
                 {
                     if (tmStr.Trim() != "")
                     {
-                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + xil;
+                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + vShareJe;
                     }
                 }
             }
-            oXok = true;
+            vAllOk = true;
         }
         catch (OleDbException myOleDbException)
         {
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
-            oXok = false;
+            vAllOk = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
-            oXok = false;
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
+            vAllOk = false;
         }
-        return oXok;
+        return vAllOk;
     }
     /// <summary>
     /// Spreads the property classes (15, 36) over the numbers in TmType.TmTypeValue. The stake gets
@@ -520,9 +514,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             pd.Fill(myDataSet, "tmWin");
 
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
 
@@ -535,36 +528,36 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
                 if (tmXtmNo.IndexOf("49.") != -1) tm49 = true;
 
                 char[] charSeparators2 = new char[] { '.' };
-                string[] xTmtmNo = tmXtmNo.Split(charSeparators2);
-                int cPlcs = 0;
-                decimal xPlTm49 = 0, xil, xill;
+                string[] vNumbers = tmXtmNo.Split(charSeparators2);
+                int vNumberCount = 0;
+                decimal vJe49 = 0, vShareJe, vShareFsJe;
 
 
-                xil = 0;
-                xill = 0;
-                xPlTm49 = 0;
+                vShareJe = 0;
+                vShareFsJe = 0;
+                vJe49 = 0;
 
-                cPlcs = xTmtmNo.GetLength(0) - 1;
+                vNumberCount = vNumbers.GetLength(0) - 1;
 
                 if (tm49 == true)
                 {
-                    xPlTm49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
-                    mTmDataJe[49] = mTmDataJe[49] + xPlTm49;
+                    vJe49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
+                    mTmDataJe[49] = mTmDataJe[49] + vJe49;
 
-                    xil = (decimal.Parse(myDataRow["tmje"].ToString()) - xPlTm49) / cPlcs;
+                    vShareJe = (decimal.Parse(myDataRow["tmje"].ToString()) - vJe49) / vNumberCount;
 
                 }
                 else
-                    xil = decimal.Parse(myDataRow["tmje"].ToString()) / cPlcs;
+                    vShareJe = decimal.Parse(myDataRow["tmje"].ToString()) / vNumberCount;
 
-                xill = decimal.Parse(myDataRow["TmFsJe"].ToString()) / cPlcs;
+                vShareFsJe = decimal.Parse(myDataRow["TmFsJe"].ToString()) / vNumberCount;
 
-                foreach (string tmStr in xTmtmNo)
+                foreach (string tmStr in vNumbers)
                 {
                     if (tmStr.Trim() != "")
                     {
-                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + xil;
-                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + xill;
+                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + vShareJe;
+                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + vShareFsJe;
                     }
                 }
 
@@ -577,9 +570,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -622,9 +615,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             pd.Fill(myDataSet, "tmWin");
 
 
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
 
@@ -772,39 +764,39 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
 
 
                 char[] charSeparators2 = new char[] { '.' };
-                string[] xTmtmNo = tmXtmNo.Split(charSeparators2);
-                int cPlcs = 0;
-                decimal xPlTm49 = 0, xil, xill;
+                string[] vNumbers = tmXtmNo.Split(charSeparators2);
+                int vNumberCount = 0;
+                decimal vJe49 = 0, vShareJe, vShareFsJe;
 
 
-                xil = 0;
-                xill = 0;
-                xPlTm49 = 0;
+                vShareJe = 0;
+                vShareFsJe = 0;
+                vJe49 = 0;
 
-                cPlcs = xTmtmNo.GetLength(0) - 1;
+                vNumberCount = vNumbers.GetLength(0) - 1;
 
                 // For example, a stake of 480 on a 24-number type: 12 goes to 49, and 468/24 =
                 // 19.5 goes to each listed number.
                 if (tm49 == true)
                 {
-                    xPlTm49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
-                    mTmDataJe[49] = mTmDataJe[49] + xPlTm49;
+                    vJe49 = decimal.Parse(myDataRow["tmje"].ToString()) / 40;
+                    mTmDataJe[49] = mTmDataJe[49] + vJe49;
 
-                    xil = (decimal.Parse(myDataRow["tmje"].ToString()) - xPlTm49) / cPlcs;
+                    vShareJe = (decimal.Parse(myDataRow["tmje"].ToString()) - vJe49) / vNumberCount;
 
                 }
                 else
-                    xil = decimal.Parse(myDataRow["tmje"].ToString()) / cPlcs;
+                    vShareJe = decimal.Parse(myDataRow["tmje"].ToString()) / vNumberCount;
 
                 // The rebate is split over the listed numbers only, with no 49 share.
-                xill = decimal.Parse(myDataRow["TmFsJe"].ToString()) / cPlcs;
+                vShareFsJe = decimal.Parse(myDataRow["TmFsJe"].ToString()) / vNumberCount;
 
-                foreach (string tmStr in xTmtmNo)
+                foreach (string tmStr in vNumbers)
                 {
                     if (tmStr.Trim() != "")
                     {
-                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + xil;
-                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + xill;
+                        mTmDataJe[int.Parse(tmStr.ToString())] = mTmDataJe[int.Parse(tmStr.ToString())] + vShareJe;
+                        mTmFsJe[int.Parse(tmStr.ToString())] = mTmFsJe[int.Parse(tmStr.ToString())] + vShareFsJe;
                     }
                 }
             }
@@ -815,9 +807,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -844,9 +836,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             OleDbDataAdapter pd = new OleDbDataAdapter(cmdstr, myConnection);
             DataSet myDataSet = new DataSet();
             pd.Fill(myDataSet, "tmWin");
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
 
@@ -864,9 +855,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
@@ -892,9 +883,8 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             pd.Fill(myDataSet, "tmWin");
            
-            for (int rc = 0; rc < myDataSet.Tables["tmWin"].Rows.Count; rc++)
+            for (int i = 0; i < myDataSet.Tables["tmWin"].Rows.Count; i++)
             {
-                int i = rc;
 
                 DataRow myDataRow = myDataSet.Tables["tmWin"].Rows[i];
 
@@ -908,9 +898,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot_data : System.Web.UI.Page
             mMessagebox = "提示信息！" + myOleDbException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
-        catch (Exception myExternalException)
+        catch (Exception myException)
         {
-            mMessagebox = "提示信息！" + myExternalException.Message.ToString().Replace("'", " ");
+            mMessagebox = "提示信息！" + myException.Message.ToString().Replace("'", " ");
             Setup_ok = false;
         }
 
