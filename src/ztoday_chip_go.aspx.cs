@@ -132,7 +132,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
         double TopTotalSumNoCount, TopTotalSumJe, TopTotalSumFs, TopTotalSumJePl, TopTotalSumJePercent;
 
         Int32 vAdminLevel, vLevel;
-        string vAdminTable,vSqlConen, vPercentNum;
+        string vAdminTable,vSql, vPercentNum;
         bool vAdminLevelButOk;
         ListItemCollection vListItem;
         OleDbDataAdapter vadapter;
@@ -182,7 +182,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
         vAdminLevel = 0;
         vLevel = 0;
         vAdminTable="";
-        vSqlConen="";
+        vSql="";
         
         vPercentNum = Session["PercentNum"].ToString();
         vAdminLevel = Int32.Parse(Session["AdminLevel"].ToString());
@@ -212,7 +212,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
             return;
         }
 
-        vSqlConen = "";
+        vSql = "";
         vAdminLevelButOk = false;
         vListItem = new ListItemCollection();
     
@@ -222,17 +222,17 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
             {
                
                 vAdminLevelButOk = true;
-                vSqlConen= " SELECT   tmDateNo, TmClassName, tmNo,TmTypeId, (tmje) as tmje , (TmTypePl) as  TmTypePl, " +
+                vSql= " SELECT   tmDateNo, TmClassName, tmNo,TmTypeId, (tmje) as tmje , (TmTypePl) as  TmTypePl, " +
                        " (TmTypePlje) as TmTypePlje,( TmTypeFs ) as TmTypeFs,( TmFsje ) as TmFsje, " +
                         " (tmnoCount) as tmnoCount,PercentNum,PercentNumJE  FROM " + vAdminTable + "  WHERE  tmDateNo = ?" +
                         " and  CoNo= ? and class_id like ? and AdminId = ?" +
                         "   ORDER BY TmClassId," + OrderString;
 
-                Province ( double.Parse ( vPercentNum) ,vListItem ) ;
+                PercentNumList ( double.Parse ( vPercentNum) ,vListItem ) ;
             }
             else
             {
-                vSqlConen =  "SELECT   tmDateNo, TmClassName, tmNo,TmTypeId, (tmje) as tmje , (TmTypePl) as  TmTypePl, " +
+                vSql =  "SELECT   tmDateNo, TmClassName, tmNo,TmTypeId, (tmje) as tmje , (TmTypePl) as  TmTypePl, " +
                         " (TmTypePlje) as TmTypePlje,( TmTypeFs ) as TmTypeFs,( TmFsje ) as TmFsje, " +
                          " (tmnoCount) as tmnoCount,PercentNum,PercentNumJE FROM " + vAdminTable + " WHERE  tmDateNo = ?" +
                          " and CoNo= ? and class_id like ? and AdminId = ?" +
@@ -248,7 +248,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
             //构造函数只需要为dataset声明一个名字就可以，因为在dataset中可以设定
             //显示表格验证
             NowPage = LNowPage;
-            vadapter = new OleDbDataAdapter(vSqlConen, myConnection);
+            vadapter = new OleDbDataAdapter(vSql, myConnection);
             vadapter.SelectCommand.Parameters.AddWithValue("?", Convert.ToString(Session["tmwinno"]));
             vadapter.SelectCommand.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
             vadapter.SelectCommand.Parameters.AddWithValue("?", Session["class_id"] + "%");
@@ -444,10 +444,10 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
  
     }
     //生成成数的选项列表
-    private void Province(double vMaxProvince, ListItemCollection vListItem)
+    private void PercentNumList(double vMaxPercentNum, ListItemCollection vListItem)
     {
         ListItem vItem=new ListItem ();
-        for (double i = vMaxProvince * 2; i >= 0; i--)
+        for (double i = vMaxPercentNum * 2; i >= 0; i--)
         {
             vItem = new ListItem ();
             vItem.Text = (i / 2).ToString("0.#");
@@ -562,7 +562,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
 
 
             string[] vDataTxt = new string[0];
-            string vTptId;
+            string vTmTypeId;
             string vPercentNum;
 
              
@@ -573,7 +573,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
             {
                 if (vdatastr != "")
                 {
-                    vTptId = vdatastr.Substring(0, vdatastr.IndexOf("$"));
+                    vTmTypeId = vdatastr.Substring(0, vdatastr.IndexOf("$"));
                     vPercentNum = vdatastr.Substring(vdatastr.IndexOf("$") + 1);
                     if (vPercentNum != "" && (double.Parse(vPercentNum) < 0 || double.Parse(vPercentNum) > double.Parse(Session["PercentNum"].ToString())))
                     {
@@ -582,7 +582,7 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
                         return;
                     }
 
-                    if (!DataButton(vTptId, vPercentNum, vFieldPercent, vFieldAdmin))
+                    if (!DataButton(vTmTypeId, vPercentNum, vFieldPercent, vFieldAdmin))
                     {
                         myConnection.Close();
                         return;
@@ -616,18 +616,18 @@ public partial class adminZ_MWebLh_ztoday_chip_go : System.Web.UI.Page
     {
         try
         {
-            OleDbCommand CmdUpatePlayB;
+            OleDbCommand CmdUpdatePercent;
             if (vPercentNum != "")
             {
-                CmdUpatePlayB = new OleDbCommand("update v_tmWin " +
+                CmdUpdatePercent = new OleDbCommand("update v_tmWin " +
                     " set PercentNum" + vFieldPercent + " =  ?  where TmTypeId = ?" +
                     " and  tmDateNo = ? and  CoNo= ? and AdminId" + vFieldAdmin + " = ?", myConnection);
-                CmdUpatePlayB.Parameters.AddWithValue("?", vPercentNum);
-                CmdUpatePlayB.Parameters.AddWithValue("?", vTmTypeId);
-                CmdUpatePlayB.Parameters.AddWithValue("?", Convert.ToString(Session["tmwinno"]));
-                CmdUpatePlayB.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
-                CmdUpatePlayB.Parameters.AddWithValue("?", Session["AdminId"].ToString());
-                CmdUpatePlayB.ExecuteNonQuery();
+                CmdUpdatePercent.Parameters.AddWithValue("?", vPercentNum);
+                CmdUpdatePercent.Parameters.AddWithValue("?", vTmTypeId);
+                CmdUpdatePercent.Parameters.AddWithValue("?", Convert.ToString(Session["tmwinno"]));
+                CmdUpdatePercent.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
+                CmdUpdatePercent.Parameters.AddWithValue("?", Session["AdminId"].ToString());
+                CmdUpdatePercent.ExecuteNonQuery();
             }
 
 
