@@ -38,7 +38,7 @@ public partial class Login : System.Web.UI.Page
                 return;
             }
             Session["Manager"] = myRs["AdminId"].ToString();
-            Session["MagnageClientIP"] = Request.UserHostAddress;
+            Session["ManageClientIP"] = Request.UserHostAddress;
             foreach (string vKey in new string[] { "AdminId", "AdminName", "AdminLevel", "AdminHelper", "CoNo", "class_id", "ChipList", "EditChip", "SubShow", "PercentNum", "ChipGo" })
                 Session[vKey] = myRs[vKey].ToString().Trim();
             new SystemItemClass(Application["TimeZone"].ToString()).LoginCheck(this.Page, Session["CoNo"].ToString(), "tm", myConnection);

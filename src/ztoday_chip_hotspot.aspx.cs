@@ -20,7 +20,7 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
     string mManageWinno;
     string mCono;
     string mAdminId;
-    string mMagnageClientIP;
+    string mManageClientIP;
     string mAdminLevel;
     string mPercentNumD, mPercentNumC, mPercentNumB, mPercentNumA;
     int mRandomNo;
@@ -94,25 +94,25 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
             }
             
             mManageWinno = Session["tmwinno"].ToString();
-            mCono = Session["CoNo"].ToString(); ;
+            mCono = Session["CoNo"].ToString();
             mAdminId = Session["AdminId"].ToString();
-            mMagnageClientIP = Session["MagnageClientIP"].ToString();
+            mManageClientIP = Session["ManageClientIP"].ToString();
             mAdminLevel = Session["AdminLevel"].ToString();
-            mPercentNumA = 0.ToString();
-            mPercentNumB = 0.ToString();
-            mPercentNumC = 0.ToString();
-            mPercentNumD = 0.ToString();
+            mPercentNumA = "0";
+            mPercentNumB = "0";
+            mPercentNumC = "0";
+            mPercentNumD = "0";
             //佣金
             switch (int.Parse(mAdminLevel))
             {
-                case 0: mPercentNumA = 10.ToString(); break;
-                case 1: mPercentNumB = 10.ToString(); break;
-                case 2: mPercentNumC = 10.ToString(); break;
-                case 3: mPercentNumD = 10.ToString(); break;
+                case 0: mPercentNumA = "10"; break;
+                case 1: mPercentNumB = "10"; break;
+                case 2: mPercentNumC = "10"; break;
+                case 3: mPercentNumD = "10"; break;
             }
             //信用额度
-            mUserXynd = (100000000).ToString();
-            mUserXyndyy = (100000000).ToString();
+            mUserXynd = "100000000";
+            mUserXyndyy = "100000000";
             Labxynd.Text = mUserXynd;
             LabXyndyy.Text = mUserXyndyy;
             mClassid = "01";
@@ -179,10 +179,9 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
             ClsDataManage myclass = new ClsDataManage(Application["TimeZone"].ToString());
             myclass.WagerSplit(WagerTxt.Value, mtmtypeStop, ref isAllNumber, ref BuyName, ref BuyGame, ref BuySumMoney, ref mChipArr);
             myConnection.Open();
-            ClsPlayStop myclassP = new ClsPlayStop();
             //玩法下注分
             myclass.SetMyConnection = myConnection;
-            if (!myclass.DataButtonManageChip(this.Page, mGameType, Application["SystemChipSpeed"].ToString(), Application["TimeZone"].ToString(), mCono, mAdminId, BuyGame, mManageWinno, mMagnageClientIP, mAdminLevel, sqlMoneyDt, mPercentNumD, mPercentNumC, mPercentNumB, mPercentNumA, mRandomNo, mSysNowDt, mChipArr, myTrans))
+            if (!myclass.DataButtonManageChip(this.Page, mGameType, Application["SystemChipSpeed"].ToString(), Application["TimeZone"].ToString(), mCono, mAdminId, BuyGame, mManageWinno, mManageClientIP, mAdminLevel, sqlMoneyDt, mPercentNumD, mPercentNumC, mPercentNumB, mPercentNumA, mRandomNo, mSysNowDt, mChipArr, myTrans))
             {
                 myConnection.Close();
                 return;
@@ -207,12 +206,10 @@ public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
         try
         {
             myConnection.Open();
+            string MaxMoney = TxtMaxMoney.Text;
             ClsDataManage myclass = new ClsDataManage();
             myclass.SetMyConnection = myConnection;
-            string MaxMoney = TxtMaxMoney.Text;
-            ClsDataManage myclass2 = new ClsDataManage();
-            myclass2.SetMyConnection = myConnection;
-            myclass2.UpdateData_ChipSupplementSetup(this.Page, mCono, mAdminId, "01", "TM", MaxMoney);
+            myclass.UpdateData_ChipSupplementSetup(this.Page, mCono, mAdminId, "01", "TM", MaxMoney);
             myConnection.Close();
         }
         catch (OleDbException SQLexc)
