@@ -29,8 +29,8 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
         {
             // Rows per page come from application settings and override the default of 10 in the
             // field declaration.
-            string totalPage = Application["MyShowPageRowNumber"].ToString();
-            PageRow = (int.Parse(totalPage));
+            string sPageRow = Application["MyShowPageRowNumber"].ToString();
+            PageRow = (int.Parse(sPageRow));
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
 
             SystemItemClass sys = new SystemItemClass(Application["TimeZone"].ToString());
@@ -77,14 +77,14 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
     }
     private void ImageShow(int LNowPage)
     {
-        string mPlayRoomType = " TmTypeId ";
+        string OrderString = " TmTypeId ";
         // Only "2" changes the sort to stake amount. Any other value keeps sorting by type id.
         if (Request.QueryString["Select_Tj"] != null)
         {
             switch (Request.QueryString["Select_Tj"].ToString())
             {
                 case "2":
-                    mPlayRoomType = " (tmje) ";
+                    OrderString = " (tmje) ";
                     Select_Tj.Value = "2";
                     break;
             }
@@ -96,13 +96,13 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
                 case "2":
                     // DESC is appended to whichever sort column was chosen above, so it applies to
                     // only the last ORDER BY term. TmClassId stays ascending.
-                    mPlayRoomType = mPlayRoomType + " DESC ";
+                    OrderString = OrderString + " DESC ";
                     Select_Order.Value = "2";
                     break;
             }
         }
 
-        double totalColl = 0, totonFs = 0, totonWin = 0, totonje = 0, totonJesum = 0, totonper = 0;  
+        double totalColl = 0, totalFs = 0, totalWin = 0, totalJe = 0, totalJesum = 0, totalPercent = 0;  
 
 
         int level = 0, LoginLevel = 0;
@@ -196,7 +196,7 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
                 + "( TmTypeFs ) as TmTypeFs,( TmFsje ) as TmFsje,  (tmNumber) as tmnoCount,PercentNum,TmjePercent  FROM " + myTableName
                 + " WHERE  CoNo=? and class_id like ? and AdminId = ?"
                 + mLevel
-                + "   ORDER BY TmClassId," + mPlayRoomType;
+                + "   ORDER BY TmClassId," + OrderString;
 
             OleDbDataAdapter myCommand = new OleDbDataAdapter(mySql, myConnection);
             myCommand.SelectCommand.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
@@ -241,10 +241,10 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
                 {
                     // Absolute row index in the result set for this page cell. With PageRow 10 and
                     // PageCol 1, page 3, row 4 gives 10*1*2 + 4*1 + 0 = 24.
-                    int TempLNowPage = PageRow * PageCol * (NowPage - 1) + i * PageCol + j;
-                    if ((TempLNowPage < myDataSet.Tables["tmWin"].Rows.Count) && (TempLNowPage > -1))
+                    int iDataShow = PageRow * PageCol * (NowPage - 1) + i * PageCol + j;
+                    if ((iDataShow < myDataSet.Tables["tmWin"].Rows.Count) && (iDataShow > -1))
                     {
-                        DataRow myRow = myDataSet.Tables["tmWin"].Rows[TempLNowPage];
+                        DataRow myRow = myDataSet.Tables["tmWin"].Rows[iDataShow];
 
                         //玩法名称
                         tCell = new HtmlTableCell();
@@ -287,7 +287,6 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
 
 
                         tCell = new HtmlTableCell();
-                        double tmwinje = double.Parse(myRow["tmwinje"].ToString());
                         // Negative results use the plain cell class, while zero and positive
                         // results use tdbg_Win.
                         if (double.Parse(myRow["Tmwinje"].ToString()) < 0)
@@ -315,11 +314,11 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
                         // These subtotals cover only the rows drawn on this page, not the whole
                         // result set.
                         totalColl = totalColl + double.Parse(myRow["tmnoCount"].ToString());
-                        totonJesum = totonJesum + double.Parse(myRow["Tmjesum"].ToString());
-                        totonFs = totonFs + double.Parse(myRow["TmFsje"].ToString());
-                        totonWin = totonWin + double.Parse(myRow["Tmwinje"].ToString());
-                        totonje = totonje + double.Parse(myRow["tmje"].ToString());
-                        totonper = totonper + double.Parse(myRow["TmjePercent"].ToString());
+                        totalJesum = totalJesum + double.Parse(myRow["Tmjesum"].ToString());
+                        totalFs = totalFs + double.Parse(myRow["TmFsje"].ToString());
+                        totalWin = totalWin + double.Parse(myRow["Tmwinje"].ToString());
+                        totalJe = totalJe + double.Parse(myRow["tmje"].ToString());
+                        totalPercent = totalPercent + double.Parse(myRow["TmjePercent"].ToString());
 
 
                         tRow.Attributes.Add("class", "m_rig");
@@ -355,28 +354,28 @@ public partial class adminZ_MWebLh_zhistory_data_sum : System.Web.UI.Page
             tRow.Controls.Add(tCell);
 
             tCell = new HtmlTableCell();
-            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totonje.ToString() + "</P>";
+            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totalJe.ToString() + "</P>";
             tRow.Controls.Add(tCell);
 
             tCell = new HtmlTableCell();
             tCell.ColSpan = 2;
             // The "####" format drops decimals by rounding. A total of zero renders as an empty
             // string, not "0".
-            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totonJesum.ToString("####") + "</P>";
+            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totalJesum.ToString("####") + "</P>";
             tRow.Controls.Add(tCell);
 
             tCell = new HtmlTableCell();
             tCell.ColSpan = 2;
-            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totonFs.ToString("####") + "</P>";
+            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totalFs.ToString("####") + "</P>";
             tRow.Controls.Add(tCell);
 
             tCell = new HtmlTableCell();
-            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totonWin.ToString("####") + "</P>";
+            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totalWin.ToString("####") + "</P>";
             tRow.Controls.Add(tCell);
 
             tCell = new HtmlTableCell();
             tCell.ColSpan = 2;
-            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totonper.ToString("####") + "</P>";
+            tCell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + totalPercent.ToString("####") + "</P>";
             tRow.Controls.Add(tCell);
 
             tRow.Attributes.Add("class", "m_rig_re");

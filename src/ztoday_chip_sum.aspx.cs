@@ -52,13 +52,13 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
     }
     private void ImageShow(int LNowPage)
     {
-        string vWhere = " TmTypeId ";
+        string OrderString = " TmTypeId ";
         if (Request.QueryString["Select_Tj"] != null)
         {
             switch (Request.QueryString["Select_Tj"].ToString())
             {
                 case "2":
-                    vWhere = " (tmje) ";
+                    OrderString = " (tmje) ";
                     Select_Tj.Value = "2";
                     break;  
             }
@@ -70,17 +70,17 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
             switch (Request.QueryString["Select_Order"].ToString())
             {
                 case "2":
-                    vWhere += " DESC ";
+                    OrderString += " DESC ";
                     Select_Order.Value = "2";
                     break;
             }
         }  
 
         double vTWCount = 0;
-        double vTMoney = 0;
-        double vTYmMoney = 0;
-        double vTYmYL = 0;
-        double vTAllMoney=0;
+        double vTFsje = 0;
+        double vTPlje = 0;
+        double vTje = 0;
+        double vTPercentJe=0;
 
         int AdminLevel=0;
         string LTableName="";
@@ -146,7 +146,7 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
 
         vSqlString = "SELECT   chiptype,tmDateNo, TmClassName, tmNo,TmTypeId, (tmje) as tmje , (TmTypePl) as  TmTypePl, (TmTypePlje) as TmTypePlje,( TmTypeFs ) as TmTypeFs,( TmFsje ) as TmFsje, (tmnoCount) as tmnoCount,PercentNum,PercentNumJE"
                     + " FROM " + LTableName + " WHERE CoNo=? and class_id like ? and AdminId = ?" + SqlWhere
-                     + " ORDER BY TmClassId,"+vWhere;
+                     + " ORDER BY TmClassId,"+OrderString;
         string vUserId = Request.QueryString["UserId"].ToString();
         try
         {
@@ -187,7 +187,7 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
                 rw = new HtmlTableRow();
                 for (int j = 0; j < PageCol; j++)
                 {
-                    int i2 = PageRow * PageCol * (NowPage - 1) + i * PageCol + j; ;
+                    int i2 = PageRow * PageCol * (NowPage - 1) + i * PageCol + j;
                     if (i2 < myDataSet.Tables["tmWin"].Rows.Count && i2 > -1)
                     {
                         row = myDataSet.Tables["tmWin"].Rows[i2];
@@ -250,10 +250,10 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
                         rw.Controls.Add(mergeRow);
 
                         vTWCount += double.Parse(row["tmnoCount"].ToString());
-                        vTMoney += double.Parse(row["TmFsje"].ToString());
-                        vTYmMoney += double.Parse(row["TmTypePlje"].ToString());
-                        vTYmYL += double.Parse(row["tmje"].ToString());
-                        vTAllMoney += double.Parse(row["PercentNumJE"].ToString());
+                        vTFsje += double.Parse(row["TmFsje"].ToString());
+                        vTPlje += double.Parse(row["TmTypePlje"].ToString());
+                        vTje += double.Parse(row["tmje"].ToString());
+                        vTPercentJe += double.Parse(row["PercentNumJE"].ToString());
                         rw.Attributes.Add("class", "m_rig");
 
                         
@@ -281,22 +281,22 @@ public partial class adminZ_MWebLh_ztoday_chip_sum : System.Web.UI.Page
             rw.Controls.Add(mergeRow);
 
             mergeRow = new HtmlTableCell();
-            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTYmYL.ToString() + "</P>";
+            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTje.ToString() + "</P>";
             rw.Controls.Add(mergeRow);
 
             mergeRow = new HtmlTableCell();
             mergeRow.ColSpan = 2;
-            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTYmMoney.ToString("#,###") + "</P>";
+            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTPlje.ToString("#,###") + "</P>";
             rw.Controls.Add(mergeRow);
 
             mergeRow = new HtmlTableCell();
             mergeRow.ColSpan = 2;
-            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTMoney.ToString("#,###") + "</P>";
+            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTFsje.ToString("#,###") + "</P>";
             rw.Controls.Add(mergeRow);
 
             mergeRow = new HtmlTableCell();
             mergeRow.ColSpan = 2;
-            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTAllMoney.ToString() + "</P>";
+            mergeRow.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + vTPercentJe.ToString() + "</P>";
             rw.Controls.Add(mergeRow);
 
             rw.Attributes.Add("class", "m_rig_re");
