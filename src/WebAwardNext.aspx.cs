@@ -225,18 +225,18 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
          
             try
             {
-                int twintno = int.Parse(Ttmwinno.Text);
-                String sqlNo = ""; ;
-                if (twintno.ToString().Length<4)
+                int vEnteredNo = int.Parse(Ttmwinno.Text);
+                String vWinNo = "";
+                if (vEnteredNo.ToString().Length<4)
                 {
                     DateTime dtTemp = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-                    sqlNo = dtTemp.ToString("yy") + twintno.ToString("000");
+                    vWinNo = dtTemp.ToString("yy") + vEnteredNo.ToString("000");
                 }
                 else
                 {
-                    sqlNo = twintno.ToString();
+                    vWinNo = vEnteredNo.ToString();
                 }
-                Ttmwinno.Text = int.Parse(sqlNo).ToString();
+                Ttmwinno.Text = int.Parse(vWinNo).ToString();
                 myConnection.Open();
                 String tmwinmemo = "";
                 tmwinmemo = Ttmwinmemo.Text;
@@ -266,7 +266,7 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
                     UrlWinNoInfoStr = "UrlWinNoInfo=?,";
                 }
                 
-                OleDbCommand myda = new OleDbCommand("update TmNoWin  set tmwinno ='" + sqlNo + "',tmwinName =?" +
+                OleDbCommand myda = new OleDbCommand("update TmNoWin  set tmwinno ='" + vWinNo + "',tmwinName =?" +
                     ",tmwinstart =?" +
                     ",tmwindate =?" +
                     ",tmwinzmend =?" +
@@ -316,7 +316,7 @@ public partial class adminZ_MWebLh_WebAwardNext : System.Web.UI.Page
 
     }
 
-    protected void ButEssage_Click(object sender, EventArgs e)
+    protected void ButMessage_Click(object sender, EventArgs e)
     {
         try
         {

@@ -72,7 +72,7 @@ public class DrawTests
         Assert.Equal(new object[] { 26002L, 0L, 0L, "2026-12-01 09:05:00" }, site.Sql("SELECT tmwinno, WinState, TmZm, tmwinstart FROM TmNoWin")[0]);
         Assert.Matches("id=\"TtmwinstartTH\"[^>]*value=\"09\"[^>]*/>:<input[^>]*value=\"05\"", browser.Get(NextPeriodPage));
         Assert.Contains("第26002期 play", browser.Get("Login.aspx"));
-        string messages = browser.PostBack(NextPeriodPage, ("Ttmwinmemo", "new member message"), ("TtmManageMemo", "new manager message"), ("ButEssage", "保存信息"));
+        string messages = browser.PostBack(NextPeriodPage, ("Ttmwinmemo", "new member message"), ("TtmManageMemo", "new manager message"), ("ButMessage", "保存信息"));
         Assert.Contains("信息设置完成", messages);
         Assert.Equal("new member message", site.Scalar("SELECT tmwinmemo FROM TmNoWin"));
     }
@@ -105,7 +105,7 @@ public class DrawTests
     public void PeriodMessagesAreRefusedBelowTheAdministrator()
     {
         string memo = (string)site.Scalar("SELECT tmwinmemo FROM TmNoWin");
-        string refused = site.SignedIn("S1").PostBack(NextPeriodPage, ("Ttmwinmemo", "message of S1"), ("TtmManageMemo", "m"), ("ButEssage", "保存信息"));
+        string refused = site.SignedIn("S1").PostBack(NextPeriodPage, ("Ttmwinmemo", "message of S1"), ("TtmManageMemo", "m"), ("ButMessage", "保存信息"));
         Assert.DoesNotContain("信息设置完成", refused);
         Assert.Equal(memo, site.Scalar("SELECT tmwinmemo FROM TmNoWin"));
     }

@@ -18,7 +18,7 @@
     <tr><td>设置时间</td><td><asp:Label ID="TManageDate" runat="server" /></td></tr>
   </table>
   <asp:Button ID="ButData" runat="server" Text="保存下一期" OnClick="ButData_Click" />
-  <asp:Button ID="ButEssage" runat="server" Text="保存信息" OnClick="ButEssage_Click" />
+  <asp:Button ID="ButMessage" runat="server" Text="保存信息" OnClick="ButMessage_Click" />
   <input type="button" id="CmdCancel" runat="server" value="返回" />
   <table border="1" cellspacing="0">
     <thead><tr><th>期数</th><th>名称</th><th>开奖时间</th><th>开盘时间</th><th>封盘时间</th><th>收盘时间</th><th>管理员</th><th>状态</th><th></th></tr></thead>
