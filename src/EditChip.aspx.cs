@@ -78,15 +78,15 @@ public partial class adminZ_MWebLh_admin_EditChip : System.Web.UI.Page
     private void ImageShow()
     {
         OleDbCommand myCommand;
-        string sqlNewsClass;
-        string sqlnews;
+        string vTmClassId;
+        string sql;
      
         OleDbDataReader myReader;
-        sqlnews = "SELECT  sysid,  TmTypeId, tmno,tmnoMemo, tmje, TmTypePl,  tmnoValue,UserId ,manageover,TmClassId   FROM v_tmWin  WHERE Sysid = ? and CoNo=? ORDER BY sysid DESC ";
-        myCommand = new OleDbCommand(sqlnews, myConnection);
+        sql = "SELECT  sysid,  TmTypeId, tmno,tmnoMemo, tmje, TmTypePl,  tmnoValue,UserId ,manageover,TmClassId   FROM v_tmWin  WHERE Sysid = ? and CoNo=? ORDER BY sysid DESC ";
+        myCommand = new OleDbCommand(sql, myConnection);
         myCommand.Parameters.AddWithValue("?", Convert.ToString(Request.QueryString["ChipId"]));
         myCommand.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
-        sqlNewsClass = "";
+        vTmClassId = "";
         string mTmTypeId;
         mTmTypeId = "";
         myReader = myCommand.ExecuteReader();
@@ -100,15 +100,15 @@ public partial class adminZ_MWebLh_admin_EditChip : System.Web.UI.Page
             TxttmplValue.Text = myReader["TmTypePl"].ToString();
 
             mTmTypeId = myReader["TmTypeId"].ToString();
-            sqlNewsClass = myReader["TmClassId"].ToString();
+            vTmClassId = myReader["TmClassId"].ToString();
         }
         myReader.Close();
-        if (sqlNewsClass == "")
+        if (vTmClassId == "")
         {
             ButData.Visible = false;
             Response.Write("<script>alert('無註單號!');</script>"); return;
         }
-        TypeShow(sqlNewsClass);
+        TypeShow(vTmClassId);
         SelectTm.Value = mTmTypeId;
     }
     #endregion

@@ -34,9 +34,7 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
         SystemItemClass mySystemConfigClass = new SystemItemClass(Application["TimeZone"].ToString());
         mySystemConfigClass.SqlConn = Application["MySqlConn"].ToString();
 
-        if (mySystemConfigClass.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()))
-        { }
-        else
+        if (!mySystemConfigClass.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()))
             return;
 
         if (Session["AdminLevel"].ToString() != "0")
@@ -90,16 +88,16 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
 
             if (i == 7)
             {
-                string TmZmA;
-                TmZmA = "0";
+                string TmZmSum;
+                TmZmSum = "0";
 
                 for (int a = 1; a <= 7; a++)
                 {
                     TextBox tb;
                     tb = (TextBox)this.FindControl("TextBox" + a.ToString());
                     int b;
-                    b = int.Parse(TmZmA) + int.Parse(tb.Text);
-                    TmZmA = b.ToString();
+                    b = int.Parse(TmZmSum) + int.Parse(tb.Text);
+                    TmZmSum = b.ToString();
                 }
 
                 if (int.Parse(this.TextBox7.Text) == 49)
@@ -149,7 +147,7 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
                     TmZmHeda = "sa";
                 }
 
-                if (int.Parse(TmZmA) >= 175)
+                if (int.Parse(TmZmSum) >= 175)
                 {
                     TmZmSumda = "da";
                 }
@@ -160,7 +158,7 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
 
 
                 int c1;
-                c1 = int.Parse(TmZmA) % 2;
+                c1 = int.Parse(TmZmSum) % 2;
 
 
                 if (c1 == 1)
@@ -242,7 +240,7 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
                 myCommandinsert.Parameters.AddWithValue("@TmZmHeda", TmZmHeda);
                 myCommandinsert.Parameters.AddWithValue("@TmZmSumda", TmZmSumda);
                 myCommandinsert.Parameters.AddWithValue("@TmZmSumxa", TmZmSumxa);
-                myCommandinsert.Parameters.AddWithValue("@TmZmSum", TmZmA);
+                myCommandinsert.Parameters.AddWithValue("@TmZmSum", TmZmSum);
                 myCommandinsert.Parameters.AddWithValue("@ManageId", Convert.ToString(Session["AdminId"]));
                 myCommandinsert.Parameters.AddWithValue("@ManageName", Convert.ToString(Session["AdminName"]));
                 myCommandinsert.Parameters.AddWithValue("@ManageDate", ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
@@ -254,17 +252,17 @@ public partial class adminZ_MWebLh_webAwardRecordAdd : System.Web.UI.Page
 
 
         }
-        catch (OleDbException nn)
+        catch (OleDbException OleDbErr)
         {
 
             myConnection.Close();
-            Response.Write("<script>alert('提示信息！ " + nn.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + OleDbErr.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
 
             return;
         }
-        catch (Exception mm)
+        catch (Exception Err)
         {
-            Response.Write("<script>alert('错误信息！ " + mm.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + Err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
 
 

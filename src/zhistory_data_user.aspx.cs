@@ -30,7 +30,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        myConnection = new OleDbConnection(Application["MySqlConn"].ToString()); ;
+        myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
         SystemItemClass fItemClass = new SystemItemClass(Application["TimeZone"].ToString());
         fItemClass.SqlConn = Application["MySqlConn"].ToString();
         if (!fItemClass.Manage_Login_Verification(Page, Application["ManageLogoutUrl"].ToString())) { return; }
@@ -148,11 +148,11 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
         #region 彩种选择
         
-        string ltwz2 = "";
+        string ctype = "";
         if (Request.QueryString["ctype"] != null)
         {
-            ltwz2 = Request.QueryString["ctype"];
-            switch (ltwz2)
+            ctype = Request.QueryString["ctype"];
+            switch (ctype)
             {
                  
                 case "ZH":
@@ -225,10 +225,10 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
         }
  
 
-        int tmwinname = 0;
+        int vChipType = 0;
         string[] ctypename = { "主盤", "福彩","體彩"};
         string userid;
-        string tmwinname2 = "";
+        string vTmWinName = "";
         //把数据绑到每一行上面去
         for (int i = 0; i < PageRow; i++)
         {
@@ -253,9 +253,9 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                             userid = HttpUtility.HtmlEncode(dr["UserId"].ToString());
                             break;
                         case "fq":
-                            tmwinname = int.Parse( dr["chiptype"].ToString());
-                            tmwinname2 = dr["tmwinname"].ToString();
-                            userid = HttpUtility.HtmlEncode(dr["UserId"].ToString())+"<br />"+ctypename[tmwinname]+"_"+ HttpUtility.HtmlEncode(tmwinname2); 
+                            vChipType = int.Parse( dr["chiptype"].ToString());
+                            vTmWinName = dr["tmwinname"].ToString();
+                            userid = HttpUtility.HtmlEncode(dr["UserId"].ToString())+"<br />"+ctypename[vChipType]+"_"+ HttpUtility.HtmlEncode(vTmWinName); 
                             break;
                         default:
                             userid = HttpUtility.HtmlEncode(dr["UserId"].ToString());
@@ -266,7 +266,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                         "<a href=\"zhistory_data_User_mx.aspx?Userid=" + HttpUtility.UrlEncode(dr["Userid"].ToString()) +
                         "&date_start=" + HttpUtility.UrlEncode(Request.QueryString["date_start"].ToString()) +
                         "&date_end=" + HttpUtility.UrlEncode(Request.QueryString["date_end"].ToString()) +
-                        "&ctype=" + HttpUtility.UrlEncode(ltwz2.ToString()) +
+                        "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) +
                         "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"]) +
                         "&ReportType=" + HttpUtility.UrlEncode(Request.QueryString["ReportType"]) +
                         "\">" + userid + "</a></P>";
@@ -288,7 +288,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                     trNew.Controls.Add(tc);
 
                     tc = new HtmlTableCell();
-                    tc.InnerHtml = "<P  class=\"tdbg\">" + dr["tmje"].ToString() + "</P>"; ;
+                    tc.InnerHtml = "<P  class=\"tdbg\">" + dr["tmje"].ToString() + "</P>";
                     trNew.Controls.Add(tc);
                     
                     tc = new HtmlTableCell();

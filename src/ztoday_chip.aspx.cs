@@ -88,28 +88,28 @@ public class adminZ_MWebLh_ztoday_chip : System.Web.UI.Page
 		{
 			try
 			{
-				long NowPage = 0;
-				NowPage = (long)System.Decimal.Ceiling(vGetRecordCount / (decimal)vPageRowCount);
+				long PageCount = 0;
+				PageCount = (long)System.Decimal.Ceiling(vGetRecordCount / (decimal)vPageRowCount);
 				long ii = (long)System.Decimal.Ceiling((vRecordStartId / (decimal)vPageRowCount) + 1);
 				if (!this.Page.IsPostBack)
 				{
 					DDPage.Items.Clear();
-					for (int i = 0; i < NowPage; i++)
+					for (int i = 0; i < PageCount; i++)
 					{
 						int ic = i + 1;
 						DDPage.Items.Add(ic.ToString());
 					}
 
-					if (ii > NowPage)
+					if (ii > PageCount)
 					{
-						DDPage.Value = NowPage.ToString();
+						DDPage.Value = PageCount.ToString();
 					}
 					else
 					{
 						DDPage.Value = ii.ToString();
 					}
 				}
-				ContSumPage.Text = NowPage.ToString();
+				ContSumPage.Text = PageCount.ToString();
 			}
 			catch (System.Data.OleDb.OleDbException err)
 			{
@@ -253,7 +253,7 @@ public class adminZ_MWebLh_ztoday_chip : System.Web.UI.Page
 				double m_TmOutJe_Sum = 0;
 				double m_TmGetJe_Sum = 0;
 
-				string[] ClassName = { "A", "B", "C", "D", "E", "F", "G" };
+				string[] LevelName = { "A", "B", "C", "D", "E", "F", "G" };
 				string mysql = "";
 				mysql = "SELECT  SYSID,chiptype, tmDateNo, TmTypeId, TmTypeName, tmnouser, tmno,tmnoMemo, tmje, TmTypePl,TmTypeFs ,tmwinje,   tmje * TmTypeFs  /100 AS tmjeFs ,    "
 						+ ManagePercentSql
@@ -307,7 +307,7 @@ public class adminZ_MWebLh_ztoday_chip : System.Web.UI.Page
 							fRow.Controls.Add(appcell);
 
 							appcell = new HtmlTableCell();
-							appcell.InnerHtml = "<P class=\"tdbg\" >" + ClassName[int.Parse(row["UserLevel"].ToString())] + "</P>";
+							appcell.InnerHtml = "<P class=\"tdbg\" >" + LevelName[int.Parse(row["UserLevel"].ToString())] + "</P>";
 							fRow.Controls.Add(appcell);
 
 							appcell = new HtmlTableCell();

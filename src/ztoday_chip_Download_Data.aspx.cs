@@ -107,14 +107,14 @@ public partial class adminZ_MWebLh_ztoday_chip_Download_Data : Page, IRequiresSe
                 vColSplit + myRs["sysid"].ToString();
             mChipArr.Add(vChipRow);
         }
-        vTmMessage = HttpUtility.UrlEncodeUnicode(vTmMessage); ;
+        vTmMessage = HttpUtility.UrlEncodeUnicode(vTmMessage);
         MyDataSet.Clear();
         MyDataSet.Dispose();
         return vTmMessage;
     }
 
 
-    private bool sLongin(string vUsername, string vUserPassword)
+    private bool sLogin(string vUsername, string vUserPassword)
     {
         OleDbDataAdapter myCommand = new OleDbDataAdapter("select class_id, AdminId, Adminname, pwd,CoNo, flag,  xynd,xyndyy, PercentNum,unpass, AdminLevel, AdminHelper FROM v_ManageAdmin_login where AdminLevel = 0 AND AdminId = ? and pwd = ?", myConnection);
         myCommand.SelectCommand.Parameters.AddWithValue("@AdminId", vUsername ?? "");

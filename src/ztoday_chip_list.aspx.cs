@@ -209,30 +209,30 @@ public partial class adminZ_MWebLh_ztoday_chip_list : System.Web.UI.Page
                         td1.InnerHtml = "<P align=\"center\">" + HttpUtility.HtmlEncode(dr["TmClassName"].ToString()) + "</P>";
                         tr1.Controls.Add(td1);
                         td1 = new HtmlTableCell();
-                        string sRi = "";
+                        string sInputType = "";
                         // tmnouser records how the bet was entered. Unknown codes show as the
                         // generic "other" label.
                         switch (dr["tmnouser"].ToString())
                         {
                             case "0":
-                                sRi = "普通输入";
+                                sInputType = "普通输入";
                                 break;
                             case "1":
-                                sRi = "超快速输入";
+                                sInputType = "超快速输入";
                                 break;
                             case "2":
-                                sRi = "快速输入";
+                                sInputType = "快速输入";
                                 break;
                             case "3":
-                                sRi = "外接输入";
+                                sInputType = "外接输入";
                                 break;
                             default:
-                                sRi = "其它输入";
+                                sInputType = "其它输入";
                                 break;
                         }
                         // The odds are shown with up to three decimals and trailing zeros dropped,
                         // for example 41.500 shows as 41.5.
-                        td1.InnerHtml = "<P align=\"center\">第" + HttpUtility.HtmlEncode(dr["tmDateNo"].ToString()) + "期 <font color=\"#800000\"><B> " + HttpUtility.HtmlEncode(dr["tmnoMemo"].ToString()) + "</B> </font> @ <font color=\"#800000\"><B>" + decimal.Parse(dr["TmTypePl"].ToString()).ToString("0.###") + " </B></font><br><font color=\"#000080\">" + sRi + "</FONT></P>";
+                        td1.InnerHtml = "<P align=\"center\">第" + HttpUtility.HtmlEncode(dr["tmDateNo"].ToString()) + "期 <font color=\"#800000\"><B> " + HttpUtility.HtmlEncode(dr["tmnoMemo"].ToString()) + "</B> </font> @ <font color=\"#800000\"><B>" + decimal.Parse(dr["TmTypePl"].ToString()).ToString("0.###") + " </B></font><br><font color=\"#000080\">" + sInputType + "</FONT></P>";
                         tr1.Controls.Add(td1);
                         td1 = new HtmlTableCell();
                         td1.InnerHtml = "<P align=\"center\">" + dr["UserLevel"].ToString() + "  </P>";

@@ -70,7 +70,7 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
                 break;
         }
         NowPage = LNowPage;
-        double PzTotal = 0, TmjeTotal = 0, SubJeTotal = 0, FsJeTotal = 0, WinJeTotal = 0, DiscountJeTotal = 0, FsJeManger = 0, WinJeManger = 0, TmOutJeSum = 0, TmGetJeSum = 0;
+        double PzTotal = 0, TmjeTotal = 0, SubJeTotal = 0, FsJeTotal = 0, WinJeTotal = 0, DiscountJeTotal = 0, FsJeManage = 0, WinJeManage = 0, TmOutJeSum = 0, TmGetJeSum = 0;
         String WReport;
         int Adminid = 0;
         String vWhereSql = "";
@@ -163,11 +163,11 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
                     PzTotal += double.Parse(MyDataRow["tmnumber"].ToString());
                     TmjeTotal += double.Parse(MyDataRow["tmje"].ToString());
                     SubJeTotal += double.Parse(MyDataRow["tmjesum"].ToString());
-                    FsJeTotal += double.Parse(MyDataRow["tmfsje"].ToString()); ;
+                    FsJeTotal += double.Parse(MyDataRow["tmfsje"].ToString());
                     WinJeTotal += double.Parse(MyDataRow["tmwinje"].ToString());
                     DiscountJeTotal += double.Parse(MyDataRow["TmjePercent"].ToString());
-                    FsJeManger += double.Parse(MyDataRow["tmfsjeMange"].ToString());
-                    WinJeManger += double.Parse(MyDataRow["tmwinjeMange"].ToString());
+                    FsJeManage += double.Parse(MyDataRow["tmfsjeMange"].ToString());
+                    WinJeManage += double.Parse(MyDataRow["tmwinjeMange"].ToString());
                     TmOutJeSum += double.Parse(MyDataRow["TmOutJe"].ToString());
                     TmGetJeSum += double.Parse(MyDataRow["TmGetJe"].ToString());
                     MyTableRow.Attributes.Add("class", "m_rig");
@@ -206,10 +206,10 @@ public partial class adminZ_MWebLh_ztoday_data_User : System.Web.UI.Page
         MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + DiscountJeTotal.ToString() + "</P>";
         MyTableRow.Controls.Add(MyTableCell);
         MyTableCell = new HtmlTableCell();
-        MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + FsJeManger.ToString() + "</P>";
+        MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + FsJeManage.ToString() + "</P>";
         MyTableRow.Controls.Add(MyTableCell);
         MyTableCell = new HtmlTableCell();
-        MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + WinJeManger.ToString() + "</P>";
+        MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + WinJeManage.ToString() + "</P>";
         MyTableRow.Controls.Add(MyTableCell);
         MyTableCell = new HtmlTableCell();
         MyTableCell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + TmOutJeSum.ToString() + "</P>";
