@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.IO.Compression; 
 
 /// <summary>
-///chip_hotspot 特码补货下注
+///ztoday_chip_hotspot 特码补货下注
 /// </summary>
 public partial class adminZ_MWebLh_ztoday_chip_hotspot : System.Web.UI.Page
 {
